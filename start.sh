@@ -35,7 +35,7 @@ mariadb-admin --socket="$SOCK" -u root ping >/dev/null
 
 log "loading db/ into a fresh PuntoVenta"
 mariadb --socket="$SOCK" -u root -e "DROP DATABASE IF EXISTS PuntoVenta; CREATE DATABASE PuntoVenta CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;"
-for f in $(ls db/* | sort); do
+for f in $(ls db/* | LC_ALL=C sort); do
     mariadb --socket="$SOCK" -u root PuntoVenta < "$f"
 done
 
