@@ -17,7 +17,7 @@ namespace SqlServerStandIn
 
     public static class Tds
     {
-        public const byte PAQ_LOTE_SQL = 1, PAQ_RPC = 3, PAQ_RESPUESTA = 4, PAQ_ATENCION = 6, PAQ_TRANSACCION = 14, PAQ_LOGIN7 = 16, PAQ_PRELOGIN = 18;
+        public const byte PAQ_RPC = 3, PAQ_RESPUESTA = 4, PAQ_ATENCION = 6, PAQ_TRANSACCION = 14, PAQ_LOGIN7 = 16, PAQ_PRELOGIN = 18;
         public const byte EST_FIN = 0x01, EST_RESET = 0x08;
         public const ushort DONE_FINAL = 0x00, DONE_MAS = 0x01, DONE_ERROR = 0x02, DONE_CUENTA = 0x10, DONE_ATENCION = 0x20;
         // Latin1_General_CI_AS: LCID 0x0409, sin distinguir mayusculas, acentos ni anchura.
