@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts MariaDB (127.0.0.1, own data folder), loads every file of db/ in name order into a fresh
 # PuntoVenta, builds and starts the SQL Server stand-in (stubs/) in the background and waits for it.
-# Progress goes to stderr; stdout gets only the line to evaluate:  eval "$(bash start.sh)"
+# Progress goes to stderr; stdout gets only the lines to evaluate:  eval "$(bash start.sh)"
 set -euo pipefail
 cd "$(dirname "$0")"
 export PATH="$PATH:/usr/sbin:/sbin"
@@ -54,3 +54,5 @@ done
 (echo >/dev/tcp/127.0.0.1/"$TDS_PUERTO") 2>/dev/null || { cat "$RUN/standin.log" >&2; exit 1; }
 log "stand-in listening on 127.0.0.1,$TDS_PUERTO"
 echo "export BDD_PUNTO_VENTA='Server=127.0.0.1,$TDS_PUERTO;Database=PuntoVenta;User ID=sa;Password=x;Encrypt=False'"
+# Straight to MariaDB, for the tests' own data (rows that no method of the library writes).
+echo "export PUNTOVENTA_MARIADB='Server=$SOCK;Protocol=Unix;User ID=root;Database=PuntoVenta'"

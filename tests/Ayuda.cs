@@ -1,0 +1,78 @@
+using System;
+using System.Threading;
+using InventarioLogica;
+using MySqlConnector;
+
+namespace InventarioLogica.Tests
+{
+    // Datos de las pruebas: una empresa propia por prueba, y las filas que ningun metodo de la libreria escribe
+    // (unidades de medida, lotes), puestas directo en MariaDB (PUNTOVENTA_MARIADB, de start.sh).
+    public static class Ayuda
+    {
+        private static int intEmpresa = new Random().Next(1000000, 9000000);
+
+        public static int funEmpresa() { return Interlocked.Increment(ref intEmpresa); }
+
+        public static int funEjecutar(string strSql, params object[] objValores)
+        {
+            using (MySqlConnection conConexion = new MySqlConnection(Environment.GetEnvironmentVariable("PUNTOVENTA_MARIADB")))
+            {
+                conConexion.Open();
+                MySqlCommand cmdComando = new MySqlCommand(strSql, conConexion);
+                for (int i = 0; i < objValores.Length; i++)
+                {
+                    cmdComando.Parameters.AddWithValue("@p" + i, objValores[i]);
+                }
+                cmdComando.ExecuteNonQuery();
+                return (int)cmdComando.LastInsertedId;
+            }
+        }
+
+        public static object funLeer(string strSql, params object[] objValores)
+        {
+            using (MySqlConnection conConexion = new MySqlConnection(Environment.GetEnvironmentVariable("PUNTOVENTA_MARIADB")))
+            {
+                conConexion.Open();
+                MySqlCommand cmdComando = new MySqlCommand(strSql, conConexion);
+                for (int i = 0; i < objValores.Length; i++)
+                {
+                    cmdComando.Parameters.AddWithValue("@p" + i, objValores[i]);
+                }
+                return cmdComando.ExecuteScalar();
+            }
+        }
+
+        public static int funUnidadMedida(int intEmp, string strDescripcion)
+        {
+            return funEjecutar("INSERT INTO ptv_unidad_medida (UDM_EMP_ID, UDM_DESCRIPCION, UDM_ESTADO) VALUES (@p0, @p1, 1)", intEmp, strDescripcion);
+        }
+
+        // Un producto activo de la empresa con marca, categoria y tipo propios, insertado por la libreria.
+        public static clsProducto funProducto(int intEmp, string strCodigo, string strDescripcion)
+        {
+            clsMarca objMarca = new clsMarca { MAR_EMP_ID = intEmp, MAR_CODIGO = "M" + strCodigo, MAR_DESCRIPCION = "Marca " + strCodigo, MAR_ESTADO = 1, MAR_USUARIO_CREA = "prueba" };
+            clsCategoria objCategoria = new clsCategoria { CAT_EMP_ID = intEmp, CAT_DESCRIPCION = "Categoria " + strCodigo, CAT_ORDEN = 1, CAT_ESTADO = 1, CAT_USUARIO_CREA = "prueba" };
+            clsTipoProducto objTipo = new clsTipoProducto { TPR_EMP_ID = intEmp, TPR_DESCRIPCION = "Tipo " + strCodigo, TPR_ESTADO = 1, TPR_USUARIO_CREA = "prueba" };
+            clsProducto objProducto = new clsProducto
+            {
+                PRD_EMP_ID = intEmp, MAR_ID = objMarca.funInsert(null), CAT_ID = objCategoria.funInsert(null), TPR_ID = objTipo.funInsert(null),
+                PRD_CODIGO = strCodigo, PRD_DESCRIPCION = strDescripcion, PRD_CODIGO_BARRAS = "786" + strCodigo, PRD_IVA = 1, PRD_LOTES = 1,
+                PRD_TIPO_PERCHA = "A", PRD_TIPO_BANDEJA = "1", PRD_ESTADO = 1, PRD_USUARIO_CREA = "prueba", PRD_TIPO_DEDUCIBLE = "SALUD",
+                PRD_CADUCIDAD = 1, PRD_GENERICO = "N", PRD_REGISTRO = "RS-" + strCodigo, PRD_PROCEDENCIA = "NACIONAL"
+            };
+            objProducto.PRD_ID = objProducto.funInsert(null);
+            return objProducto;
+        }
+
+        public static clsDetalleProducto funUnidad(clsProducto objProducto, int intUdmID, string strTipoUnidad, decimal decPVP, int intFactor)
+        {
+            clsDetalleProducto objUnidad = new clsDetalleProducto
+            {
+                PRU_EMP_ID = objProducto.PRD_EMP_ID, PRD_ID = objProducto.PRD_ID, UDM_ID = intUdmID, PRU_TIPO_UNIDAD = strTipoUnidad,
+                PPC_PVP = decPVP, PRU_FACTOR = intFactor, PRU_ESTADO = 1, PPC_USUARIO_CREA = "prueba"
+            };
+            objUnidad.PRU_ID = objUnidad.funInsert(null);
+            return objUnidad;
+        }
+    }
+}
