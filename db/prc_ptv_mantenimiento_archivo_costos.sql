@@ -1,7 +1,8 @@
 -- prc_ptv_mantenimiento_archivo_costos (clsArchivoCostos): carga del archivo de costos; el codigo SAP es PRD_CODIGO.
 -- Sentencias: SELECT_PRODUCTO (cuantos productos tienen ese codigo), SELECT_PRODUCTO_ALL (cuantas unidades de venta),
--- UPDATE_DATOS (PVP, costo, base e IVA segun el porcentaje decPorIVA en el precio de cada unidad del producto;
--- devuelve las filas cambiadas; el cambio de PVP queda en ptv_precios_log).
+-- UPDATE_DATOS (PVP, costo, base e IVA segun el porcentaje decPorIVA en el precio de cada unidad del producto, los
+-- del archivo divididos para el factor de la unidad; devuelve las filas cambiadas; el cambio de PVP queda en
+-- ptv_precios_log).
 -- Sentencia elegida para el metodo que la recibe:
 --   funUpdateAll: UPDATE_ALL (lo de UPDATE_DATOS, y el PVF del proveedor intIdTercero para el producto, creando su
 --   condicion si no existe).
@@ -29,8 +30,11 @@ BEGIN
         UPDATE ptv_producto_precio r
         JOIN ptv_producto_unidad u ON u.PRU_ID = r.PRU_ID
         JOIN ptv_producto p ON p.PRD_ID = u.PRD_ID
-        SET r.PPC_PVP = decPVP, r.PPC_COSTO = decCosto, r.PPC_BASE = ROUND(decPVP / (1 + decPorIVA / 100), 4),
-            r.PPC_IVA = decPVP - ROUND(decPVP / (1 + decPorIVA / 100), 4), r.PPC_USUARIO_MODIFICA = varUsuario, r.PPC_FECHA_MODIFICA = NOW()
+        SET r.PPC_PVP = ROUND(decPVP / IFNULL(NULLIF(u.PRU_FACTOR, 0), 1), 4),
+            r.PPC_COSTO = ROUND(decCosto / IFNULL(NULLIF(u.PRU_FACTOR, 0), 1), 4),
+            r.PPC_BASE = ROUND(decPVP / (1 + decPorIVA / 100) / IFNULL(NULLIF(u.PRU_FACTOR, 0), 1), 4),
+            r.PPC_IVA = ROUND(decPVP / IFNULL(NULLIF(u.PRU_FACTOR, 0), 1), 4) - ROUND(decPVP / (1 + decPorIVA / 100) / IFNULL(NULLIF(u.PRU_FACTOR, 0), 1), 4),
+            r.PPC_USUARIO_MODIFICA = varUsuario, r.PPC_FECHA_MODIFICA = NOW()
         WHERE p.PRD_EMP_ID = intIdEmpresa AND p.PRD_CODIGO = varCodigoSAP;
         SET intFilas = ROW_COUNT();
         IF varSentencia = 'UPDATE_ALL' THEN

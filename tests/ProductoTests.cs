@@ -120,17 +120,18 @@ namespace InventarioLogica.Tests
             int intEmp = Ayuda.funEmpresa();
             clsProducto objProducto = Ayuda.funProducto(intEmp, "SAP7788", "Omeprazol 20 mg");
             clsDetalleProducto objCaja = Ayuda.funUnidad(objProducto, Ayuda.funUnidadMedida(intEmp, "CAJA"), "CAJA", 10m, 1);
+            clsDetalleProducto objTableta = Ayuda.funUnidad(objProducto, Ayuda.funUnidadMedida(intEmp, "TABLETA"), "FRACCION", 1m, 10);
             clsArchivoCostos objArchivo = new clsArchivoCostos();
             Assert.Equal(1, objArchivo.funSelect(null, intEmp, "SAP7788"));
-            Assert.Equal(1, objArchivo.funSelectAll(null, intEmp, "SAP7788"));
+            Assert.Equal(2, objArchivo.funSelectAll(null, intEmp, "SAP7788"));
             Assert.Equal(0, objArchivo.funSelect(null, intEmp, "NO-EXISTE"));
 
-            Assert.Equal(1, objArchivo.funUpdate(null, intEmp, "SAP7788", 11.20m, 7.50m, 12m, "costos"));
-            clsDetalleProducto objLeida = clsDetalleProducto.funSelectUno(objCaja.PRU_ID, 0, intEmp);
-            Assert.Equal(11.20m, objLeida.PPC_PVP);
+            Assert.Equal(2, objArchivo.funUpdate(null, intEmp, "SAP7788", 11.20m, 7.50m, 12m, "costos"));
+            Assert.Equal(11.20m, clsDetalleProducto.funSelectUno(objCaja.PRU_ID, 0, intEmp).PPC_PVP);
+            Assert.Equal(1.12m, clsDetalleProducto.funSelectUno(objTableta.PRU_ID, 0, intEmp).PPC_PVP);
             DataRow drwCambio = clsPreciosLog.funSelectReporte("SELECT_REPORTE", DateTime.Today.ToString("yyyy-MM-dd"), DateTime.Today.ToString("yyyy-MM-dd"), objCaja.PRU_ID).Rows[0];
             Assert.Equal(10m, drwCambio["PLG_PVP_ANTERIOR"]);
-            DataRow drwPrecio = clsDetalleProducto.funSelectPorParamTBL("SAP7788", 0, "", 0, "", "", intEmp, "SELECT_PRECIOS").Rows[0];
+            DataRow drwPrecio = clsDetalleProducto.funSelectPorParamTBL("SAP7788", 0, "", 0, "", "CAJA", intEmp, "SELECT_PRECIOS").Rows[0];
             Assert.Equal(new object[] { 7.50m, 10m, 1.20m }, new object[] { drwPrecio["PPC_COSTO"], drwPrecio["PPC_BASE"], drwPrecio["PPC_IVA"] });
         }
     }
