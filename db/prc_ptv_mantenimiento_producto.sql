@@ -31,16 +31,16 @@ CREATE PROCEDURE prc_ptv_mantenimiento_producto(
     IN varProcedencia VARCHAR(100))
 BEGIN
     DECLARE varMensaje VARCHAR(200);
-    CASE varSentencia
-    WHEN 'SELECT_ACTIVOS' THEN
+    CASE
+    WHEN varSentencia = 'SELECT_ACTIVOS' THEN
         SELECT * FROM vw_producto WHERE PRD_EMP_ID = intEmpID AND PRD_ESTADO = intEstado ORDER BY PRD_DESCRIPCION;
-    WHEN 'SELECT_TODOS' THEN
+    WHEN varSentencia = 'SELECT_TODOS' THEN
         SELECT * FROM vw_producto
         WHERE PRD_EMP_ID = intEmpID AND IFNULL(PRD_CODIGO, '') LIKE CONCAT('%', IFNULL(varCodigo, ''), '%')
         ORDER BY PRD_DESCRIPCION;
-    WHEN 'SELECT_UNO' THEN
+    WHEN varSentencia = 'SELECT_UNO' THEN
         SELECT * FROM vw_producto WHERE PRD_EMP_ID = intEmpID AND PRD_ID = intID;
-    WHEN 'SELECT' THEN
+    WHEN varSentencia = 'SELECT' THEN
         SELECT * FROM vw_producto
         WHERE PRD_EMP_ID = intEmpID
           AND IFNULL(PRD_CODIGO, '') LIKE CONCAT('%', IFNULL(varCodigo, ''), '%')
@@ -50,26 +50,22 @@ BEGIN
           AND (IFNULL(intMarID, 0) = 0 OR MAR_ID = intMarID)
           AND IFNULL(CAT_DESCRIPCION, '') LIKE CONCAT('%', IFNULL(varCategoria, ''), '%')
         ORDER BY PRD_DESCRIPCION;
-    WHEN 'SELECT_TIPO_DESC' THEN
+    WHEN varSentencia IN ('SELECT_TIPO_DESC', 'SELECT_SMP') THEN
         SELECT TPR_ID, TPR_DESCRIPCION FROM ptv_tipo_producto
         WHERE TPR_EMP_ID = intEmpID AND TPR_ESTADO = 1 AND IFNULL(TPR_DESCRIPCION, '') LIKE CONCAT('%', IFNULL(varDescripcion, ''), '%')
         ORDER BY TPR_DESCRIPCION;
-    WHEN 'SELECT_SMP' THEN
-        SELECT TPR_ID, TPR_DESCRIPCION FROM ptv_tipo_producto
-        WHERE TPR_EMP_ID = intEmpID AND TPR_ESTADO = 1 AND IFNULL(TPR_DESCRIPCION, '') LIKE CONCAT('%', IFNULL(varDescripcion, ''), '%')
-        ORDER BY TPR_DESCRIPCION;
-    WHEN 'SELECT_TIPO_DESC_NEW' THEN
+    WHEN varSentencia = 'SELECT_TIPO_DESC_NEW' THEN
         SELECT DISTINCT TPR_ID, TPR_DESCRIPCION FROM vw_producto
         WHERE PRD_EMP_ID = intEmpID AND IFNULL(PRD_DESCRIPCION, '') LIKE CONCAT('%', IFNULL(varDescripcion, ''), '%')
           AND (IFNULL(intMarID, 0) = 0 OR MAR_ID = intMarID)
         ORDER BY TPR_DESCRIPCION;
-    WHEN 'SELECT_TIPO_PRODUCTO' THEN
+    WHEN varSentencia = 'SELECT_TIPO_PRODUCTO' THEN
         SELECT DISTINCT TPR_ID, TPR_DESCRIPCION FROM vw_producto
         WHERE PRD_EMP_ID = intEmpID AND IFNULL(TPR_DESCRIPCION, '') LIKE CONCAT('%', IFNULL(varDescripcion, ''), '%')
         ORDER BY TPR_DESCRIPCION;
-    WHEN 'SELECT_TIPO_ID' THEN
+    WHEN varSentencia = 'SELECT_TIPO_ID' THEN
         SELECT TPR_ID, TPR_DESCRIPCION FROM ptv_tipo_producto WHERE TPR_EMP_ID = intEmpID AND TPR_ID = intTprID;
-    WHEN 'INSERT' THEN
+    WHEN varSentencia = 'INSERT' THEN
         INSERT INTO ptv_producto (PRD_EMP_ID, MAR_ID, CAT_ID, TPR_ID, PRD_CODIGO, PRD_DESCRIPCION, PRD_CODIGO_BARRAS, PRD_IVA, PRD_ICE,
             PRD_LOTES, PRD_CONSEP, PRD_TIPO_PERCHA, PRD_TIPO_BANDEJA, PRD_ESTADO, PRD_USUARIO_CREA, PRD_FECHA_CREA,
             PRD_TIPO_DEDUCIBLE, PRD_CADUCIDAD, PRD_GENERICO, PRD_REGISTRO, PRD_PROCEDENCIA)
@@ -77,7 +73,7 @@ BEGIN
             intLotes, intConsep, varTipoPercha, varTipoBandeja, intEstado, varUsuarioCrea, NOW(),
             varDeducible, intCaducidad, varGenerico, varRegistro, varProcedencia);
         SELECT LAST_INSERT_ID() AS PRD_ID;
-    WHEN 'UPDATE' THEN
+    WHEN varSentencia = 'UPDATE' THEN
         UPDATE ptv_producto
         SET MAR_ID = intMarID, CAT_ID = intCatID, TPR_ID = intTprID, PRD_CODIGO = varCodigo, PRD_DESCRIPCION = varDescripcion,
             PRD_CODIGO_BARRAS = varCodigoBarras, PRD_IVA = intIVA, PRD_ICE = intICE, PRD_LOTES = intLotes, PRD_CONSEP = intConsep,

@@ -13,7 +13,8 @@ namespace InventarioLogica.Tests
 
         public static int funEmpresa() { return Interlocked.Increment(ref intEmpresa); }
 
-        public static int funEjecutar(string strSql, params object[] objValores)
+        // Ejecuta strSql con @p0, @p1... y devuelve el id insertado, o el primer valor si bolLeer.
+        private static object funComando(bool bolLeer, string strSql, object[] objValores)
         {
             using (MySqlConnection conConexion = new MySqlConnection(Environment.GetEnvironmentVariable("PUNTOVENTA_MARIADB")))
             {
@@ -22,25 +23,19 @@ namespace InventarioLogica.Tests
                 for (int i = 0; i < objValores.Length; i++)
                 {
                     cmdComando.Parameters.AddWithValue("@p" + i, objValores[i]);
+                }
+                if (bolLeer)
+                {
+                    return cmdComando.ExecuteScalar();
                 }
                 cmdComando.ExecuteNonQuery();
                 return (int)cmdComando.LastInsertedId;
             }
         }
 
-        public static object funLeer(string strSql, params object[] objValores)
-        {
-            using (MySqlConnection conConexion = new MySqlConnection(Environment.GetEnvironmentVariable("PUNTOVENTA_MARIADB")))
-            {
-                conConexion.Open();
-                MySqlCommand cmdComando = new MySqlCommand(strSql, conConexion);
-                for (int i = 0; i < objValores.Length; i++)
-                {
-                    cmdComando.Parameters.AddWithValue("@p" + i, objValores[i]);
-                }
-                return cmdComando.ExecuteScalar();
-            }
-        }
+        public static int funEjecutar(string strSql, params object[] objValores) { return (int)funComando(false, strSql, objValores); }
+
+        public static object funLeer(string strSql, params object[] objValores) { return funComando(true, strSql, objValores); }
 
         public static int funUnidadMedida(int intEmp, string strDescripcion)
         {
