@@ -18,7 +18,6 @@ CREATE PROCEDURE prc_ptv_mantenimiento_archivo_costos(
     IN varUsuario VARCHAR(50),
     IN intIdTercero INT)
 BEGIN
-    DECLARE varMensaje VARCHAR(200);
     DECLARE intFilas INT;
     CASE
     WHEN varSentencia = 'SELECT_PRODUCTO' THEN
@@ -48,8 +47,7 @@ BEGIN
         END IF;
         SELECT intFilas;
     ELSE
-        SET varMensaje = CONCAT('prc_ptv_mantenimiento_archivo_costos: sentencia desconocida ', IFNULL(varSentencia, 'NULL'));
-        SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = varMensaje;
+        CALL prc_sentencia_desconocida('prc_ptv_mantenimiento_archivo_costos', varSentencia);
     END CASE;
 END //
 DELIMITER ;

@@ -15,7 +15,6 @@ CREATE PROCEDURE prc_ptv_mantenimiento_categoria(
     IN intEstado INT,
     IN varUsuarioCrea VARCHAR(50))
 BEGIN
-    DECLARE varMensaje VARCHAR(200);
     CASE varSentencia
     WHEN 'SELECT_TODOS' THEN
         SELECT * FROM ptv_categoria
@@ -62,8 +61,7 @@ BEGIN
         WHERE CAT_EMP_ID = intEmpID AND CAT_ID = intID;
         SELECT intID AS CAT_ID;
     ELSE
-        SET varMensaje = CONCAT('prc_ptv_mantenimiento_categoria: sentencia desconocida ', IFNULL(varSentencia, 'NULL'));
-        SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = varMensaje;
+        CALL prc_sentencia_desconocida('prc_ptv_mantenimiento_categoria', varSentencia);
     END CASE;
 END //
 DELIMITER ;

@@ -39,7 +39,6 @@ CREATE PROCEDURE prc_ptv_mantenimiento_det_producto(
     IN decDESCUENTOTBL DECIMAL(18,4),
     IN decCOSTOTBL DECIMAL(18,4))
 BEGIN
-    DECLARE varMensaje VARCHAR(200);
     CASE
     WHEN varSentencia IN ('SELECT_POR_PRODUCTO', 'SELECT_POR_PRODUCTO_SERV') THEN
         SELECT * FROM vw_det_producto
@@ -103,8 +102,7 @@ BEGIN
         WHERE u.PRU_EMP_ID = intEmpID AND u.PRU_ID = intID AND u.PRD_ID = intPrdID;
         SELECT intID AS PRU_ID;
     ELSE
-        SET varMensaje = CONCAT('prc_ptv_mantenimiento_det_producto: sentencia desconocida ', IFNULL(varSentencia, 'NULL'));
-        SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = varMensaje;
+        CALL prc_sentencia_desconocida('prc_ptv_mantenimiento_det_producto', varSentencia);
     END CASE;
 END //
 DELIMITER ;

@@ -11,7 +11,6 @@ CREATE PROCEDURE prc_ptv_mantenimiento_precios_log(
     IN varHasta VARCHAR(30),
     IN intProductoUnidad INT)
 BEGIN
-    DECLARE varMensaje VARCHAR(200);
     DECLARE datDesde DATE DEFAULT STR_TO_DATE(LEFT(varDesde, 10), IF(varDesde LIKE '%/%', '%d/%m/%Y', '%Y-%m-%d'));
     DECLARE datHasta DATE DEFAULT STR_TO_DATE(LEFT(varHasta, 10), IF(varHasta LIKE '%/%', '%d/%m/%Y', '%Y-%m-%d'));
     CASE varSentencia
@@ -27,8 +26,7 @@ BEGIN
           AND l.PLG_FECHA >= datDesde AND l.PLG_FECHA < DATE_ADD(datHasta, INTERVAL 1 DAY)
         ORDER BY l.PLG_FECHA, l.PLG_ID;
     ELSE
-        SET varMensaje = CONCAT('prc_ptv_mantenimiento_precios_log: sentencia desconocida ', IFNULL(varSentencia, 'NULL'));
-        SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = varMensaje;
+        CALL prc_sentencia_desconocida('prc_ptv_mantenimiento_precios_log', varSentencia);
     END CASE;
 END //
 DELIMITER ;

@@ -30,7 +30,6 @@ CREATE PROCEDURE prc_ptv_mantenimiento_producto(
     IN varRegistro VARCHAR(100),
     IN varProcedencia VARCHAR(100))
 BEGIN
-    DECLARE varMensaje VARCHAR(200);
     CASE
     WHEN varSentencia = 'SELECT_ACTIVOS' THEN
         SELECT * FROM vw_producto WHERE PRD_EMP_ID = intEmpID AND PRD_ESTADO = intEstado ORDER BY PRD_DESCRIPCION;
@@ -83,8 +82,7 @@ BEGIN
         WHERE PRD_EMP_ID = intEmpID AND PRD_ID = intID;
         SELECT intID AS PRD_ID;
     ELSE
-        SET varMensaje = CONCAT('prc_ptv_mantenimiento_producto: sentencia desconocida ', IFNULL(varSentencia, 'NULL'));
-        SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = varMensaje;
+        CALL prc_sentencia_desconocida('prc_ptv_mantenimiento_producto', varSentencia);
     END CASE;
 END //
 DELIMITER ;

@@ -10,7 +10,6 @@ CREATE PROCEDURE prc_ptv_mantenimiento_tipo_producto(
     IN intEstado INT,
     IN varUsuarioCrea VARCHAR(50))
 BEGIN
-    DECLARE varMensaje VARCHAR(200);
     CASE varSentencia
     WHEN 'SELECT_TODOS' THEN
         SELECT * FROM ptv_tipo_producto WHERE TPR_EMP_ID = intEmpID AND TPR_ESTADO = intEstado ORDER BY TPR_DESCRIPCION;
@@ -35,8 +34,7 @@ BEGIN
         WHERE TPR_EMP_ID = intEmpID AND TPR_ID = intID;
         SELECT intID AS TPR_ID;
     ELSE
-        SET varMensaje = CONCAT('prc_ptv_mantenimiento_tipo_producto: sentencia desconocida ', IFNULL(varSentencia, 'NULL'));
-        SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = varMensaje;
+        CALL prc_sentencia_desconocida('prc_ptv_mantenimiento_tipo_producto', varSentencia);
     END CASE;
 END //
 DELIMITER ;

@@ -8,7 +8,6 @@ CREATE PROCEDURE prc_ptv_mantenimiento_u_medida(
     IN intEmpID INT,
     IN intEstado INT)
 BEGIN
-    DECLARE varMensaje VARCHAR(200);
     CASE varSentencia
     WHEN 'SELECT_TIPO' THEN
         SELECT UDM_ID, UDM_DESCRIPCION FROM ptv_unidad_medida WHERE UDM_EMP_ID = intEmpID AND UDM_ESTADO = intEstado
@@ -19,8 +18,7 @@ BEGIN
         WHERE u.PRU_EMP_ID = intEmpID AND u.PRD_ID = intID AND u.PRU_ESTADO = intEstado
         ORDER BY m.UDM_DESCRIPCION;
     ELSE
-        SET varMensaje = CONCAT('prc_ptv_mantenimiento_u_medida: sentencia desconocida ', IFNULL(varSentencia, 'NULL'));
-        SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = varMensaje;
+        CALL prc_sentencia_desconocida('prc_ptv_mantenimiento_u_medida', varSentencia);
     END CASE;
 END //
 DELIMITER ;

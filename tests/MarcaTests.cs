@@ -9,11 +9,6 @@ namespace InventarioLogica.Tests
 {
     public class MarcaTests
     {
-        // Cada prueba trabaja en una empresa propia, para no ver las marcas de otra.
-        private static int intEmpresa = new Random().Next(100000, 900000);
-
-        private static int funEmpresa() { return System.Threading.Interlocked.Increment(ref intEmpresa); }
-
         private static clsMarca funMarca(int intEmpID, string strCodigo, string strDescripcion)
         {
             clsMarca objMarca = new clsMarca();
@@ -31,7 +26,7 @@ namespace InventarioLogica.Tests
         [Fact]
         public void MarcaInsertadaSeLeeSeBuscaYSeActualiza()
         {
-            int intEmp = funEmpresa();
+            int intEmp = Ayuda.funEmpresa();
             clsMarca objMarca = funMarca(intEmp, "BAY01", "Bayer Andina");
             objMarca.MAR_ID = objMarca.funInsert(null);
             Assert.True(objMarca.MAR_ID > 0);
@@ -65,7 +60,7 @@ namespace InventarioLogica.Tests
         [Fact]
         public void InsertDentroDeTransaccionSoloQuedaSiSeConfirma()
         {
-            int intEmp = funEmpresa();
+            int intEmp = Ayuda.funEmpresa();
             int intDeshecha, intConfirmada;
             using (SqlConnection conConexion = new SqlConnection(Environment.GetEnvironmentVariable(Datos.Constantes.BDD_PUNTO_VENTA)))
             {
@@ -88,8 +83,8 @@ namespace InventarioLogica.Tests
         [Fact]
         public void BusquedaVaciaDevuelveTodasLasMarcasDeLaEmpresaYNingunaDeOtra()
         {
-            int intEmp = funEmpresa();
-            int intOtra = funEmpresa();
+            int intEmp = Ayuda.funEmpresa();
+            int intOtra = Ayuda.funEmpresa();
             List<int> lisPropias = new List<int>
             {
                 funMarca(intEmp, "A1", "Alfa").funInsert(null),
