@@ -6,7 +6,7 @@ using MySqlConnector;
 namespace InventarioLogica.Tests
 {
     // Datos de las pruebas: una empresa propia por prueba, y las filas que ningun metodo de la libreria escribe
-    // (unidades de medida, lotes), puestas directo en MariaDB (PUNTOVENTA_MARIADB, de start.sh).
+    // (unidades de medida, lotes, proveedores), puestas directo en MariaDB (PUNTOVENTA_MARIADB, de start.sh).
     public static class Ayuda
     {
         private static int intEmpresa = new Random().Next(1000000, 9000000);
@@ -40,6 +40,12 @@ namespace InventarioLogica.Tests
         public static int funUnidadMedida(int intEmp, string strDescripcion)
         {
             return funEjecutar("INSERT INTO ptv_unidad_medida (UDM_EMP_ID, UDM_DESCRIPCION, UDM_ESTADO) VALUES (@p0, @p1, 1)", intEmp, strDescripcion);
+        }
+
+        // Un proveedor (gen_proveedor, comun a las empresas): ningun metodo de la libreria los escribe.
+        public static int funProveedor(string strRazonSocial, int intEstado)
+        {
+            return funEjecutar("INSERT INTO gen_proveedor (PRV_CODIGO, PRV_IDENTIFICACION, PRV_RAZONSOCIAL, PRV_ESTADO) VALUES ('P', '1790000000001', @p0, @p1)", strRazonSocial, intEstado);
         }
 
         // Un producto activo de la empresa con marca, categoria y tipo propios, insertado por la libreria.
