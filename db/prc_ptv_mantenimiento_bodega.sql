@@ -22,7 +22,7 @@ BEGIN
         SELECT BOG_ID, BOG_DESCRIPCION FROM ptv_bodega WHERE BOG_EMP_ID = intEmpID AND BOG_ESTADO = intEstado ORDER BY BOG_DESCRIPCION;
     WHEN varSentencia = 'SELECT_TODOS' THEN
         SELECT * FROM ptv_bodega
-        WHERE BOG_EMP_ID = intEmpID AND IFNULL(BOG_UBICACION, '') LIKE CONCAT('%', IFNULL(varUbicacion, IFNULL(varTipoUbicacion, '')), '%')
+        WHERE BOG_EMP_ID = intEmpID AND IFNULL(BOG_UBICACION, '') LIKE CONCAT('%', COALESCE(varUbicacion, varTipoUbicacion, ''), '%')
         ORDER BY BOG_DESCRIPCION;
     WHEN varSentencia = 'SELECT_DESC' THEN
         SELECT BOG_ID, BOG_DESCRIPCION FROM ptv_bodega
@@ -45,12 +45,12 @@ BEGIN
         SELECT * FROM ptv_bodega WHERE BOG_EMP_ID = intEmpID AND BOG_ID = intID;
     WHEN varSentencia = 'INSERT' THEN
         INSERT INTO ptv_bodega (BOG_EMP_ID, BOG_TIPO_BODEGA, BOG_DESCRIPCION, BOG_UBICACION, BOG_ESTADO, BOG_USUARIO_CREA, BOG_FECHA_CREA, BOG_FLAG_VENTA)
-        VALUES (intEmpID, varTipoBodega, varDescripcion, varUbicacion, intEstado, varUsuarioCrea, NOW(), IFNULL(intFlagVenta, 0));
+        VALUES (intEmpID, varTipoBodega, varDescripcion, varUbicacion, intEstado, varUsuarioCrea, NOW(), intFlagVenta);
         SELECT LAST_INSERT_ID() AS BOG_ID;
     WHEN varSentencia = 'UPDATE' THEN
         UPDATE ptv_bodega
         SET BOG_TIPO_BODEGA = varTipoBodega, BOG_DESCRIPCION = varDescripcion, BOG_UBICACION = varUbicacion, BOG_ESTADO = intEstado,
-            BOG_USUARIO_MODIFICA = varUsuarioCrea, BOG_FECHA_MODIFICA = NOW(), BOG_FLAG_VENTA = IFNULL(intFlagVenta, 0)
+            BOG_USUARIO_MODIFICA = varUsuarioCrea, BOG_FECHA_MODIFICA = NOW(), BOG_FLAG_VENTA = intFlagVenta
         WHERE BOG_EMP_ID = intEmpID AND BOG_ID = intID;
         SELECT intID AS BOG_ID;
     ELSE
