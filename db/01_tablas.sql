@@ -259,6 +259,64 @@ CREATE TABLE ptv_producto_complementario (
     PCO_FECHA_MODIFICA DATETIME
 );
 
+-- Ventas: ningun metodo de la libreria las escribe (las registra el punto de venta); las leen los reportes de rotacion.
+CREATE TABLE ptv_venta (
+    VEN_ID INT AUTO_INCREMENT PRIMARY KEY,
+    VEN_EMP_ID INT NOT NULL,
+    PRU_ID INT NOT NULL,
+    BOG_ID INT,
+    VEN_LOTE VARCHAR(50),
+    VEN_CANTIDAD INT,
+    VEN_FECHA DATETIME
+);
+
+-- Tomas fisicas: conteo de una unidad (su registro de existencias) o de un lote (DEI_ID).
+CREATE TABLE ptv_toma_fisica (
+    TFI_ID INT AUTO_INCREMENT PRIMARY KEY,
+    TFI_EMP_ID INT NOT NULL,
+    PRU_ID INT NOT NULL,
+    TFI_BOG_ID INT,
+    DEI_ID INT,
+    TFI_FECHA_PROCESO DATETIME,
+    TFI_STOCK_SISTEMA INT,
+    TFI_STOCK_REAL INT,
+    TFI_DIFERENCIA DECIMAL(18,4),
+    TFI_COSTO DECIMAL(18,4),
+    TFI_ESTADO INT,
+    TFI_USUARIO_CREA VARCHAR(50)
+);
+
+-- Transferencias de un lote entre bodegas (TRI_ID_ORIGEN y TRI_ID_DESTINO son BOG_ID) y devoluciones al proveedor
+-- (estado 3: TRI_ID_ORIGEN la bodega, TRI_ID_DESTINO el proveedor, TRI_SEC_TRANSF la factura de compra).
+CREATE TABLE ptv_transferencia (
+    TRI_ID INT AUTO_INCREMENT PRIMARY KEY,
+    TRI_EMP_ID INT NOT NULL,
+    TRI_PRU_ID INT NOT NULL,
+    TRI_LOTE VARCHAR(50),
+    TRI_FECHA_ELABORACION DATETIME,
+    TRI_FECHA_CADUCIDAD DATETIME,
+    TRI_CANTIDAD INT,
+    TRI_CANTIDAD_RECIBIDA INT,
+    TRI_COSTO DECIMAL(18,4),
+    TRI_PVF DECIMAL(18,4),
+    TRI_MARGEN DECIMAL(18,4),
+    TRI_ESTADO_TRANSFERENCIA INT,
+    TRI_ID_ORIGEN INT,
+    TRI_ID_DESTINO INT,
+    TRI_SEC_TRANSF VARCHAR(50),
+    TRI_OBSERVACION VARCHAR(300),
+    TRI_USUARIO_CREA VARCHAR(50),
+    TRI_FECHA_CREA DATETIME,
+    TRI_USUARIO_MODIFICA VARCHAR(50),
+    TRI_FECHA_MODIFICA DATETIME
+);
+
+-- Nombres de los estados de una transferencia (filas en 02_ajustes.sql).
+CREATE TABLE ptv_estado_transferencia (
+    RTO_ID INT PRIMARY KEY,
+    RTO_DESCRIPCION VARCHAR(100)
+);
+
 -- Unidades de venta con su producto, unidad de medida, categoria y precio.
 CREATE VIEW vw_det_producto AS
 SELECT u.PRU_ID, u.PRU_EMP_ID, u.PRD_ID, p.PRD_CODIGO, p.PRD_DESCRIPCION, p.TPR_ID, p.MAR_ID, c.CAT_DESCRIPCION,
@@ -278,3 +336,22 @@ FROM ptv_producto p
 LEFT JOIN ptv_marca m ON m.MAR_ID = p.MAR_ID
 LEFT JOIN ptv_categoria c ON c.CAT_ID = p.CAT_ID
 LEFT JOIN ptv_tipo_producto t ON t.TPR_ID = p.TPR_ID;
+
+-- Existencias de cada unidad de venta por bodega, con su producto, marca, tipo, categoria y unidad de medida.
+CREATE VIEW vw_inventario AS
+SELECT i.*, u.PRD_ID, p.PRD_CODIGO, p.PRD_DESCRIPCION, p.PRD_CODIGO_BARRAS, p.TPR_ID, p.MAR_ID, c.CAT_DESCRIPCION,
+       p.PRD_IVA, p.PRD_ICE, p.PRD_CONSEP, p.PRD_TIPO_PERCHA, p.PRD_TIPO_BANDEJA,
+       u.UDM_ID, m.UDM_DESCRIPCION, u.PRU_TIPO_UNIDAD, u.PRU_FACTOR, u.PRU_ESTADO
+FROM ptv_inventario i
+JOIN ptv_producto_unidad u ON u.PRU_ID = i.PRU_ID
+JOIN ptv_producto p ON p.PRD_ID = u.PRD_ID
+LEFT JOIN ptv_categoria c ON c.CAT_ID = p.CAT_ID
+LEFT JOIN ptv_unidad_medida m ON m.UDM_ID = u.UDM_ID;
+
+-- Transferencias y devoluciones con el producto y el nombre de su estado.
+CREATE VIEW vw_transferencia AS
+SELECT t.*, p.PRD_DESCRIPCION, e.RTO_DESCRIPCION, e.RTO_DESCRIPCION AS TRI_ESTADO
+FROM ptv_transferencia t
+JOIN ptv_producto_unidad u ON u.PRU_ID = t.TRI_PRU_ID
+JOIN ptv_producto p ON p.PRD_ID = u.PRD_ID
+LEFT JOIN ptv_estado_transferencia e ON e.RTO_ID = t.TRI_ESTADO_TRANSFERENCIA;

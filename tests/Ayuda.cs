@@ -6,7 +6,7 @@ using MySqlConnector;
 namespace InventarioLogica.Tests
 {
     // Datos de las pruebas: una empresa propia por prueba, y las filas que ningun metodo de la libreria escribe
-    // (unidades de medida, lotes, proveedores), puestas directo en MariaDB (PUNTOVENTA_MARIADB, de start.sh).
+    // (unidades de medida, proveedores, ventas), puestas directo en MariaDB (PUNTOVENTA_MARIADB, de start.sh).
     public static class Ayuda
     {
         private static int intEmpresa = new Random().Next(1000000, 9000000);
@@ -74,6 +74,20 @@ namespace InventarioLogica.Tests
             };
             objUnidad.PRU_ID = objUnidad.funInsert(null);
             return objUnidad;
+        }
+
+        // Una compra recibida por clsInventario.funUpdateCompra: intCantidad unidades del lote strLote en la bodega intBodega
+        // (el metodo lleva el lote en PRD_DESCRIPCION y la bodega en INV_ESTADO). Devuelve el INV_ID.
+        public static int funCompra(clsDetalleProducto objUnidad, int intBodega, string strLote, int intCantidad, decimal decCosto)
+        {
+            clsInventario objCompra = new clsInventario
+            {
+                PRU_ID = objUnidad.PRU_ID, INV_EMP_ID = objUnidad.PRU_EMP_ID, INV_EXISTENCIA_ACTUAL = intCantidad, INV_USUARIO_CREA = "prueba",
+                PRD_DESCRIPCION = strLote, PRU_TIPO_UNIDAD = "FAC-1", DEI_FECHA_ELABORACION = DateTime.Today.AddYears(-1),
+                DEI_FECHA_CADUCIDAD = DateTime.Today.AddYears(2), DEI_COSTO = decCosto, DEI_PVF = decCosto, DEI_MARGEN = 25m,
+                PRD_ID = objUnidad.PRD_ID, UDM_ID = objUnidad.PPC_PVP, INV_ESTADO = intBodega, INV_EXISTENCIA_MINIMA = 20, INV_EXISTENCIA_MAXIMA = 50
+            };
+            return objCompra.funUpdateCompra(null);
         }
     }
 }

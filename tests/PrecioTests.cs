@@ -15,11 +15,10 @@ namespace InventarioLogica.Tests
             clsProducto objProducto = Ayuda.funProducto(intEmp, "ASP100", "Aspirina 100 mg");
             clsDetalleProducto objEnBodega = Ayuda.funUnidad(objProducto, intUdm, "CAJA", 3m, 1);
             clsDetalleProducto objSinStock = Ayuda.funUnidad(objProducto, intUdm, "FRACCION", 0.1m, 20);
-            // Existencias de la bodega 7 (las escribe clsInventario): un lote con 5 unidades y otro agotado.
-            int intInv = Ayuda.funEjecutar("INSERT INTO ptv_inventario (INV_EMP_ID, PRU_ID, BOG_ID, INV_EXISTENCIA_ACTUAL) VALUES (@p0, @p1, 7, 5)", intEmp, objEnBodega.PRU_ID);
-            int intLote = Ayuda.funEjecutar("INSERT INTO ptv_det_inventario (INV_ID, DEI_LOTE, DEI_CANTIDAD) VALUES (@p0, 'L1', 5)", intInv);
-            int intInvVacio = Ayuda.funEjecutar("INSERT INTO ptv_inventario (INV_EMP_ID, PRU_ID, BOG_ID, INV_EXISTENCIA_ACTUAL) VALUES (@p0, @p1, 8, 0)", intEmp, objSinStock.PRU_ID);
-            int intLoteVacio = Ayuda.funEjecutar("INSERT INTO ptv_det_inventario (INV_ID, DEI_LOTE, DEI_CANTIDAD) VALUES (@p0, 'L2', 0)", intInvVacio);
+            // Existencias: un lote con 5 unidades en la bodega 7 y otro agotado en la bodega 8.
+            string strLote = "SELECT DEI_ID FROM ptv_det_inventario WHERE INV_ID = @p0";
+            int intLote = Convert.ToInt32(Ayuda.funLeer(strLote, Ayuda.funCompra(objEnBodega, 7, "L1", 5, 2m)));
+            int intLoteVacio = Convert.ToInt32(Ayuda.funLeer(strLote, Ayuda.funCompra(objSinStock, 8, "L2", 0, 2m)));
 
             Assert.Equal(objEnBodega.PRU_ID, Assert.Single(clsDetalleProducto.funSelectPorParamDesc("", 0, "", 0, "", "", intEmp, 7)).PRU_ID);
             Assert.Equal(2, clsDetalleProducto.funSelectFactor("ASP", 0, "", 0, "", "", intEmp).Count);
