@@ -1,9 +1,9 @@
 -- prc_ptv_mantenimiento_inventario (clsInventario): existencias de cada unidad de venta por bodega (INV_) y por lote (DEI_).
 -- Filtros: texto vacio o id 0 no filtra; intMinMax 1 (o no enviado) deja todas las unidades y otro valor solo las que
 -- estan bajo su existencia minima (funSelectPorParamLote lo llama intTodos).
--- Consultas por registro de existencias: SELECT_PRODUCTO, SELECT_POR_BARRAS, SELECT_POR_CODIGO, SELECT_INVENTARIO.
--- Consultas por lote (INV_EXISTENCIA_ACTUAL es la cantidad del lote; DEI_VALOR = cantidad x costo): SELECT_INVENTARIO_LOTE,
--- SELECT_INVENTARIO_LOTESAP (el codigo SAP, PRD_CODIGO, igual a varCodigo).
+-- Consultas, una fila por registro de existencias (unidad y bodega): SELECT_PRODUCTO, SELECT_POR_BARRAS, SELECT_POR_CODIGO,
+-- SELECT_INVENTARIO. Una fila por lote (INV_EXISTENCIA_ACTUAL es la cantidad del lote; DEI_VALOR = cantidad x costo):
+-- SELECT_INVENTARIO_LOTE, SELECT_INVENTARIO_LOTESAP (el codigo SAP, PRD_CODIGO, igual a varCodigo) y las de reportes.
 -- Sentencias elegidas para los metodos que reciben la sentencia:
 --   funSelectPorSentencia: SELECT_PRODUCTO, SELECT_POR_BARRAS, SELECT_POR_CODIGO o SELECT_INVENTARIO.
 --   funSelectPorSentenciaAll y funSelectPorParamLoteDTProd: SELECT_INVENTARIO_LOTE o SELECT_INVENTARIO_LOTESAP.
@@ -62,19 +62,8 @@ BEGIN
     DECLARE intBogID INT;
     DECLARE intLote INT;
     CASE
-    WHEN varSentencia IN ('SELECT_PRODUCTO', 'SELECT_POR_BARRAS', 'SELECT_POR_CODIGO', 'SELECT_INVENTARIO') THEN
-        SELECT * FROM vw_inventario
-        WHERE INV_EMP_ID = intEmpID
-          AND IFNULL(PRD_CODIGO, '') LIKE CONCAT('%', IFNULL(varCodigo, ''), '%')
-          AND IFNULL(PRD_CODIGO_BARRAS, '') LIKE CONCAT('%', IFNULL(varCodigoBarras, ''), '%')
-          AND (IFNULL(intTprID, 0) = 0 OR TPR_ID = intTprID)
-          AND IFNULL(PRD_DESCRIPCION, '') LIKE CONCAT('%', IFNULL(varDescripcion, ''), '%')
-          AND (IFNULL(intMarID, 0) = 0 OR MAR_ID = intMarID)
-          AND IFNULL(CAT_DESCRIPCION, '') LIKE CONCAT('%', IFNULL(varCategoria, ''), '%')
-          AND IFNULL(PRU_TIPO_UNIDAD, '') LIKE CONCAT('%', IFNULL(varTipoUnidad, ''), '%')
-          AND (IFNULL(intIdBodega, 0) = 0 OR BOG_ID = intIdBodega)
-        ORDER BY PRD_DESCRIPCION, PRU_FACTOR, BOG_ID;
-    WHEN varSentencia IN ('SELECT_INVENTARIO_LOTE', 'SELECT_INVENTARIO_LOTESAP', 'SELECT_EXISTENCIAS_VALORIZADAS', 'SELECT_ROTACION') THEN
+    WHEN varSentencia IN ('SELECT_PRODUCTO', 'SELECT_POR_BARRAS', 'SELECT_POR_CODIGO', 'SELECT_INVENTARIO', 'SELECT_INVENTARIO_LOTE',
+                          'SELECT_INVENTARIO_LOTESAP', 'SELECT_EXISTENCIAS_VALORIZADAS', 'SELECT_ROTACION') THEN
         SELECT v.PRU_ID, v.PRD_ID, v.PRD_CODIGO, v.PRD_DESCRIPCION, v.UDM_ID, v.UDM_DESCRIPCION, v.PRU_TIPO_UNIDAD, v.PRU_FACTOR,
                v.PRU_ESTADO, v.INV_ID, v.INV_EMP_ID, v.BOG_ID, v.INV_EXISTENCIA_MINIMA, v.INV_EXISTENCIA_MAXIMA,
                COALESCE(d.DEI_CANTIDAD, v.INV_EXISTENCIA_ACTUAL) AS INV_EXISTENCIA_ACTUAL, v.INV_EXISTENCIA_RESERVADA, v.INV_ESTADO,
@@ -86,8 +75,10 @@ BEGIN
                   AND DATE(s.VEN_FECHA) BETWEEN DATE(datFechaElabora) AND DATE(datFechaCaduca)) AS VEN_CANTIDAD
         FROM vw_inventario v
         LEFT JOIN ptv_det_inventario d ON d.INV_ID = v.INV_ID
+            AND varSentencia NOT IN ('SELECT_PRODUCTO', 'SELECT_POR_BARRAS', 'SELECT_POR_CODIGO', 'SELECT_INVENTARIO')
         WHERE v.INV_EMP_ID = intEmpID
           AND IFNULL(v.PRD_CODIGO, '') LIKE CONCAT('%', IFNULL(varCodigo, ''), '%')
+          AND IFNULL(v.PRD_CODIGO_BARRAS, '') LIKE CONCAT('%', IFNULL(varCodigoBarras, ''), '%')
           AND (varSentencia <> 'SELECT_INVENTARIO_LOTESAP' OR IFNULL(varCodigo, '') = '' OR v.PRD_CODIGO = varCodigo)
           AND (varSentencia <> 'SELECT_EXISTENCIAS_VALORIZADAS' OR IFNULL(varLote, '') = '' OR v.PRD_CODIGO = varLote)
           AND (varSentencia <> 'SELECT_ROTACION' OR IFNULL(d.DEI_LOTE, '') LIKE CONCAT('%', IFNULL(varLote, ''), '%'))
