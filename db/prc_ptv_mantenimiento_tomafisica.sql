@@ -24,6 +24,8 @@ CREATE PROCEDURE prc_ptv_mantenimiento_tomafisica(
     IN intIdDei INT)
 BEGIN
     DECLARE intInvID INT;
+    DECLARE intBogID INT;
+    DECLARE varLote VARCHAR(50);
     DECLARE intLote INT;
     CASE
     WHEN varSentencia = 'SELECT' THEN
@@ -47,11 +49,9 @@ BEGIN
             UPDATE ptv_inventario SET INV_EXISTENCIA_ACTUAL = intReal, INV_USUARIO_MODIFICA = varUsuarioCrea, INV_FECHA_MODIFICA = NOW()
             WHERE INV_ID = intInvID AND INV_EMP_ID = intEmpID;
         ELSE
-            SELECT INV_ID, DEI_CANTIDAD INTO intInvID, intLote FROM ptv_det_inventario WHERE DEI_ID = intIdDei;
-            UPDATE ptv_det_inventario SET DEI_CANTIDAD = intReal WHERE DEI_ID = intIdDei;
-            UPDATE ptv_inventario
-            SET INV_EXISTENCIA_ACTUAL = INV_EXISTENCIA_ACTUAL + intReal - intLote, INV_USUARIO_MODIFICA = varUsuarioCrea, INV_FECHA_MODIFICA = NOW()
-            WHERE INV_ID = intInvID AND INV_EMP_ID = intEmpID;
+            SELECT i.BOG_ID, d.DEI_LOTE, d.DEI_CANTIDAD INTO intBogID, varLote, intLote
+            FROM ptv_det_inventario d JOIN ptv_inventario i ON i.INV_ID = d.INV_ID WHERE d.DEI_ID = intIdDei AND i.INV_EMP_ID = intEmpID;
+            CALL prc_ptv_mover_lote(intEmpID, intPruID, intBogID, varLote, intReal - intLote, varUsuarioCrea, NULL, NULL, NULL, NULL, NULL, 0, 0, intInvID);
         END IF;
         INSERT INTO ptv_toma_fisica (TFI_EMP_ID, PRU_ID, TFI_BOG_ID, DEI_ID, TFI_FECHA_PROCESO, TFI_STOCK_SISTEMA, TFI_STOCK_REAL,
             TFI_DIFERENCIA, TFI_COSTO, TFI_ESTADO, TFI_USUARIO_CREA)
