@@ -56,7 +56,7 @@ namespace InventarioLogica.Tests
 
             clsCompra objLlenaLeida = clsCompra.funSelectProductoComprasBarrasMarca("DIC", "", 0, "", 0, "", "", intEmp, 0, 0, 1).Single(c => c.PRU_ID == objLlena.PRU_ID);
             Assert.Equal(new object[] { 0, 0m }, new object[] { objLlenaLeida.COM_CANTIDAD_PEDIDO, objLlenaLeida.COM_VALOR_PEDIDO });
-            Assert.All(clsCompra.funSelectProductoCompras("DIC", "", 0, "", 0, "", "", intEmp, 0, 0, 0), c => Assert.Equal(objBaja.PRU_ID, c.PRU_ID));
+            Assert.Equal(new[] { objBaja.PRU_ID, objBaja.PRU_ID }, clsCompra.funSelectProductoCompras("DIC", "", 0, "", 0, "", "", intEmp, 0, 0, 0).Select(c => c.PRU_ID));
             Assert.Equal(new[] { objBaja.PRU_ID, objBaja.PRU_ID }, clsCompra.funSelectProductoComprasNoti("DIC", "", 0, "", 0, "", "", intEmp, 0, 0, 1, 1).Select(c => c.PRU_ID));
             Assert.Equal(new[] { intOtro }, clsCompra.funSelectProductoComprasBarras("DIC", "", 0, "", 0, "", "", intEmp, 0, intOtro, 1).Select(c => c.TER_ID));
             Assert.Equal(3, clsCompra.funSelectProductoComprasBasePorTercero("DIC", "", 0, "", 0, "", "", intEmp, 0, 0, 1, "SELECT_COMPRAS").Count);
