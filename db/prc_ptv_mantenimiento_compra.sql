@@ -79,11 +79,11 @@ BEGIN
                      r.PPR_PVF, r.PPR_PTJE_DESCUENTO, r.PPR_BONIFICACION, c.PPC_PVP, intEmpID AS INV_EMP_ID, p.PRD_IVA,
                      p.PRD_TIPO_PERCHA, p.PRD_TIPO_BANDEJA, a.MAR_DESCRIPCION, CURDATE() - INTERVAL j.DIAS_ANALIZAR DAY AS FECHA_INICIO,
                      CURDATE() AS FECHA_FIN, j.DIAS_ANALIZAR, j.ABSTECIMIENTO_ANALIZAR_TA, j.DIASLLEGARPEDIDO_ANALIZAR_TR,
-                     IFNULL(v.VENDIDO, 0) / j.DIAS_ANALIZAR AS PROMEDIODIARIO, IFNULL(s.ACTUAL, 0) AS INV_EXISTENCIA_ACTUAL,
+                     IFNULL(v.DIARIO, 0) AS PROMEDIODIARIO, IFNULL(s.ACTUAL, 0) AS INV_EXISTENCIA_ACTUAL,
                      IF(varSentencia = 'SELECT_COMPRAS_REPORTE_MAX_MIN',
-                        CEILING(IFNULL(v.VENDIDO, 0) / j.DIAS_ANALIZAR * j.DIASLLEGARPEDIDO_ANALIZAR_TR), IFNULL(s.MINIMA, 0)) AS INV_EXISTENCIA_MINIMA,
+                        CEILING(IFNULL(v.DIARIO, 0) * j.DIASLLEGARPEDIDO_ANALIZAR_TR), IFNULL(s.MINIMA, 0)) AS INV_EXISTENCIA_MINIMA,
                      IF(varSentencia = 'SELECT_COMPRAS_REPORTE_MAX_MIN',
-                        CEILING(IFNULL(v.VENDIDO, 0) / j.DIAS_ANALIZAR * (j.DIASLLEGARPEDIDO_ANALIZAR_TR + j.ABSTECIMIENTO_ANALIZAR_TA)),
+                        CEILING(IFNULL(v.DIARIO, 0) * (j.DIASLLEGARPEDIDO_ANALIZAR_TR + j.ABSTECIMIENTO_ANALIZAR_TA)),
                         IFNULL(s.MAXIMA, 0)) AS INV_EXISTENCIA_MAXIMA
               FROM ptv_producto_unidad u
               JOIN ptv_producto p ON p.PRD_ID = u.PRD_ID
@@ -99,7 +99,7 @@ BEGIN
                          FROM ptv_inventario
                          WHERE INV_EMP_ID = intEmpID AND (IFNULL(intBodID, 0) = 0 OR BOG_ID = intBodID)
                          GROUP BY PRU_ID) s ON s.PRU_ID = u.PRU_ID
-              LEFT JOIN (SELECT PRU_ID, SUM(VEN_CANTIDAD) AS VENDIDO
+              LEFT JOIN (SELECT PRU_ID, SUM(VEN_CANTIDAD) / DIAS_ANALIZAR AS DIARIO
                          FROM ptv_venta JOIN ptv_ajuste_max_min
                          WHERE VEN_EMP_ID = intEmpID AND (IFNULL(intBodID, 0) = 0 OR BOG_ID = intBodID)
                            AND VEN_FECHA >= CURDATE() - INTERVAL DIAS_ANALIZAR DAY AND VEN_FECHA < CURDATE()

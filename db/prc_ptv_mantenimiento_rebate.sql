@@ -84,10 +84,12 @@ BEGIN
         FROM ptv_rebate h
         LEFT JOIN ptv_det_rebate m ON m.REH_ID = h.REH_ID AND varSentencia = 'SELECT_UNO'
         LEFT JOIN gen_proveedor t ON t.PRV_ID = h.REH_TER_ID
-        WHERE IFNULL(h.REH_FACTURA, '') LIKE CONCAT('%', IFNULL(varFactura, ''), '%')
-          AND (varSentencia = 'SELECT' OR ((IFNULL(intRehID, 0) = 0 OR h.REH_ID = intRehID) AND m.REM_ID IS NOT NULL))
-          AND (varSentencia = 'SELECT_UNO' OR ((IFNULL(intTerID, 0) = 0 OR h.REH_TER_ID = intTerID)
-                                               AND h.REM_EMPRESA = intEmpresa AND h.REH_ESTADO = intEstado))
+        WHERE (IFNULL(intRehID, 0) = 0 OR h.REH_ID = intRehID)
+          AND (IFNULL(intTerID, 0) = 0 OR h.REH_TER_ID = intTerID)
+          AND IFNULL(h.REH_FACTURA, '') LIKE CONCAT('%', IFNULL(varFactura, ''), '%')
+          AND (intEmpresa IS NULL OR h.REM_EMPRESA = intEmpresa)
+          AND (intEstado IS NULL OR h.REH_ESTADO = intEstado)
+          AND (varSentencia = 'SELECT' OR m.REM_ID IS NOT NULL)
         ORDER BY h.REH_ID, m.REM_ID;
     ELSE
         CALL prc_sentencia_desconocida('prc_ptv_mantenimiento_rebate', varSentencia);
