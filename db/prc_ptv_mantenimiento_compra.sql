@@ -13,7 +13,8 @@
 --   DIAS_ANALIZAR dias antes de hoy: diaria = vendido / DIAS_ANALIZAR, mensual = diaria x 30, minima = diaria x TR
 --   (DIASLLEGARPEDIDO_ANALIZAR_TR), maxima = minima + diaria x TA (ABSTECIMIENTO_ANALIZAR_TA), redondeadas hacia arriba;
 --   pedido = maxima - actual cuando es positivo; dias de stock = actual / diaria. Las columnas _CAJAS dividen para
---   PRU_FACTOR (unidades de venta por caja). La misma fila lleva las columnas de clsCompra (minima, maxima y pedido
+--   PRU_FACTOR (unidades de venta por caja). Cada cifra sale del total vendido (multiplica antes de dividir), no de la
+--   diaria ya redondeada. La misma fila lleva las columnas de clsCompra (minima, maxima y pedido
 --   calculados).
 --   SELECT_OFERTAS: proveedores que ofrecen la unidad intID con PVF menor, descuento o bonificacion mayores que los enviados.
 -- Sentencias elegidas para los metodos que reciben la sentencia:
@@ -61,29 +62,31 @@ BEGIN
     CASE
     WHEN varSentencia IN ('SELECT_COMPRAS', 'SELECT_COMPRAS_BARRAS', 'SELECT_COMPRAS_BARRAS_M', 'SELECT_COMPRAS_BARRAS_M_LOTE',
                           'SELECT_COMPRAS_SAP', 'SELECT_COMPRAS_NOT', 'SELECT_COMPRAS_REPORTE_MAX_MIN', 'SELECT_OFERTAS') THEN
-        SELECT b.*, b.PROMEDIODIARIO * 7 AS PROMEDIOSEMANAL,
+        SELECT b.*, b.VENDIDO * 7 / b.DIAS_ANALIZAR AS PROMEDIOSEMANAL,
                GREATEST(b.INV_EXISTENCIA_MAXIMA - b.INV_EXISTENCIA_ACTUAL, 0) AS COM_CANTIDAD_PEDIDO,
                GREATEST(b.INV_EXISTENCIA_MAXIMA - b.INV_EXISTENCIA_ACTUAL, 0) * b.PPR_PVF AS COM_VALOR_PEDIDO,
-               b.PROMEDIODIARIO * 30 AS VENTA_PROMEDIO_MENSUAL_VPM_UNIDAD, b.PROMEDIODIARIO AS VENTA_PROMEDIO_DIARIO_CPR_UNIDAD,
+               b.VENDIDO * 30 / b.DIAS_ANALIZAR AS VENTA_PROMEDIO_MENSUAL_VPM_UNIDAD, b.PROMEDIODIARIO AS VENTA_PROMEDIO_DIARIO_CPR_UNIDAD,
                b.INV_EXISTENCIA_ACTUAL AS INV_EXISTENCIA_ACTUAL_UNIDAD, b.INV_EXISTENCIA_MINIMA AS INV_EXISTENCIA_MINIMA_UNIDAD,
                b.INV_EXISTENCIA_MAXIMA AS INV_EXISTENCIA_MAXIMA_UNIDAD,
                GREATEST(b.INV_EXISTENCIA_MAXIMA - b.INV_EXISTENCIA_ACTUAL, 0) AS CANTIDAD_PEDIDO_UNIDAD,
-               b.PROMEDIODIARIO * 30 / b.CAJA AS VENTA_PROMEDIO_MENSUAL_VPM_CAJAS, b.PROMEDIODIARIO / b.CAJA AS VENTA_PROMEDIO_DIARIO_CPR_CAJAS,
+               b.VENDIDO * 30 / (b.DIAS_ANALIZAR * b.CAJA) AS VENTA_PROMEDIO_MENSUAL_VPM_CAJAS,
+               b.VENDIDO / (b.DIAS_ANALIZAR * b.CAJA) AS VENTA_PROMEDIO_DIARIO_CPR_CAJAS,
                FLOOR(b.INV_EXISTENCIA_ACTUAL / b.CAJA) AS INV_EXISTENCIA_ACTUAL_CAJAS,
                CEILING(b.INV_EXISTENCIA_MINIMA / b.CAJA) AS INV_EXISTENCIA_MINIMA_CAJAS,
                CEILING(b.INV_EXISTENCIA_MAXIMA / b.CAJA) AS INV_EXISTENCIA_MAXIMA_CAJAS,
                CEILING(GREATEST(b.INV_EXISTENCIA_MAXIMA - b.INV_EXISTENCIA_ACTUAL, 0) / b.CAJA) AS CANTIDAD_PEDIDO_CAJAS,
-               FLOOR(b.INV_EXISTENCIA_ACTUAL / NULLIF(b.PROMEDIODIARIO, 0)) AS DIAS_STOCK_DS
+               FLOOR(b.INV_EXISTENCIA_ACTUAL * b.DIAS_ANALIZAR / NULLIF(b.VENDIDO, 0)) AS DIAS_STOCK_DS
         FROM (SELECT p.PRD_CODIGO, r.TER_ID, t.PRV_RAZONSOCIAL AS TER_RAZONSOCIAL, u.PRU_ID, p.PRD_ID, p.PRD_DESCRIPCION, u.UDM_ID,
                      m.UDM_DESCRIPCION, m.UDM_DESCRIPCION AS UDM_MEDIDA_COM, u.PRU_FACTOR, IFNULL(NULLIF(u.PRU_FACTOR, 0), 1) AS CAJA,
                      r.PPR_PVF, r.PPR_PTJE_DESCUENTO, r.PPR_BONIFICACION, c.PPC_PVP, intEmpID AS INV_EMP_ID, p.PRD_IVA,
                      p.PRD_TIPO_PERCHA, p.PRD_TIPO_BANDEJA, a.MAR_DESCRIPCION, CURDATE() - INTERVAL j.DIAS_ANALIZAR DAY AS FECHA_INICIO,
                      CURDATE() AS FECHA_FIN, j.DIAS_ANALIZAR, j.ABSTECIMIENTO_ANALIZAR_TA, j.DIASLLEGARPEDIDO_ANALIZAR_TR,
-                     IFNULL(v.DIARIO, 0) AS PROMEDIODIARIO, IFNULL(s.ACTUAL, 0) AS INV_EXISTENCIA_ACTUAL,
+                     IFNULL(v.VENDIDO, 0) AS VENDIDO, IFNULL(v.VENDIDO, 0) / j.DIAS_ANALIZAR AS PROMEDIODIARIO,
+                     IFNULL(s.ACTUAL, 0) AS INV_EXISTENCIA_ACTUAL,
                      IF(varSentencia = 'SELECT_COMPRAS_REPORTE_MAX_MIN',
-                        CEILING(IFNULL(v.DIARIO, 0) * j.DIASLLEGARPEDIDO_ANALIZAR_TR), IFNULL(s.MINIMA, 0)) AS INV_EXISTENCIA_MINIMA,
+                        CEILING(IFNULL(v.VENDIDO, 0) * j.DIASLLEGARPEDIDO_ANALIZAR_TR / j.DIAS_ANALIZAR), IFNULL(s.MINIMA, 0)) AS INV_EXISTENCIA_MINIMA,
                      IF(varSentencia = 'SELECT_COMPRAS_REPORTE_MAX_MIN',
-                        CEILING(IFNULL(v.DIARIO, 0) * (j.DIASLLEGARPEDIDO_ANALIZAR_TR + j.ABSTECIMIENTO_ANALIZAR_TA)),
+                        CEILING(IFNULL(v.VENDIDO, 0) * (j.DIASLLEGARPEDIDO_ANALIZAR_TR + j.ABSTECIMIENTO_ANALIZAR_TA) / j.DIAS_ANALIZAR),
                         IFNULL(s.MAXIMA, 0)) AS INV_EXISTENCIA_MAXIMA
               FROM ptv_producto_unidad u
               JOIN ptv_producto p ON p.PRD_ID = u.PRD_ID
@@ -99,7 +102,7 @@ BEGIN
                          FROM ptv_inventario
                          WHERE INV_EMP_ID = intEmpID AND (IFNULL(intBodID, 0) = 0 OR BOG_ID = intBodID)
                          GROUP BY PRU_ID) s ON s.PRU_ID = u.PRU_ID
-              LEFT JOIN (SELECT PRU_ID, SUM(VEN_CANTIDAD) / DIAS_ANALIZAR AS DIARIO
+              LEFT JOIN (SELECT PRU_ID, SUM(VEN_CANTIDAD) AS VENDIDO
                          FROM ptv_venta JOIN ptv_ajuste_max_min
                          WHERE VEN_EMP_ID = intEmpID AND (IFNULL(intBodID, 0) = 0 OR BOG_ID = intBodID)
                            AND VEN_FECHA >= CURDATE() - INTERVAL DIAS_ANALIZAR DAY AND VEN_FECHA < CURDATE()

@@ -65,30 +65,27 @@ namespace InventarioLogica.Tests
         [Fact]
         public void ElReporteDeMaximosYMinimosSaleDeLasVentasDelPeriodo()
         {
+            // Ajustes de 02_ajustes.sql (30 dias, TA 15, TR 5); 50 vendidas en el periodo: la diaria 1.6667 ya esta redondeada.
             int intEmp = Ayuda.funEmpresa();
-            clsDetalleProducto objUnidad = funUnidad(intEmp, "LOS50", "Losartan 50 mg", 2);
+            clsDetalleProducto objUnidad = funUnidad(intEmp, "LOS50", "Losartan 50 mg", 20);
             Ayuda.funCompra(objUnidad, 4, "LS1", 10, 3m);
             funPlan(objUnidad, Ayuda.funProveedor("Genfar", 1), 3m, 0m, 0);
-            int intDias = Convert.ToInt32(Ayuda.funLeer("SELECT DIAS_ANALIZAR FROM ptv_ajuste_max_min"));
-            int intTA = Convert.ToInt32(Ayuda.funLeer("SELECT ABSTECIMIENTO_ANALIZAR_TA FROM ptv_ajuste_max_min"));
-            int intTR = Convert.ToInt32(Ayuda.funLeer("SELECT DIASLLEGARPEDIDO_ANALIZAR_TR FROM ptv_ajuste_max_min"));
             string strVenta = "INSERT INTO ptv_venta (VEN_EMP_ID, PRU_ID, BOG_ID, VEN_LOTE, VEN_CANTIDAD, VEN_FECHA) VALUES (@p0, @p1, 4, 'LS1', @p2, @p3)";
-            Ayuda.funEjecutar(strVenta, intEmp, objUnidad.PRU_ID, 3 * intDias, DateTime.Today.AddDays(-1));
-            Ayuda.funEjecutar(strVenta, intEmp, objUnidad.PRU_ID, 500, DateTime.Today.AddDays(-intDias - 1));
+            Ayuda.funEjecutar(strVenta, intEmp, objUnidad.PRU_ID, 50, DateTime.Today.AddDays(-1));
+            Ayuda.funEjecutar(strVenta, intEmp, objUnidad.PRU_ID, 500, DateTime.Today.AddDays(-31));
 
             clsCompraReporteMaximosMinimos objReporte = Assert.Single(clsCompraReporteMaximosMinimos.funSelectProductoComprasReporteMaxMin("LOS50", "", 0, "", 0, "", "", intEmp, 0, 0, 1, 4));
-            int intMinima = 3 * intTR, intMaxima = intMinima + 3 * intTA;
-            Assert.Equal(new object[] { DateTime.Today.AddDays(-intDias), intDias, 3m, 90m, 10, intMinima, intMaxima, intMaxima - 10, 3 },
-                new object[] { objReporte.FECHA_INICIO, objReporte.DIAS_ANALIZAR, objReporte.VENTA_PROMEDIO_DIARIO_CPR_UNIDAD, objReporte.VENTA_PROMEDIO_MENSUAL_VPM_UNIDAD,
-                    objReporte.INV_EXISTENCIA_ACTUAL_UNIDAD, objReporte.INV_EXISTENCIA_MINIMA_UNIDAD, objReporte.INV_EXISTENCIA_MAXIMA_UNIDAD,
-                    objReporte.CANTIDAD_PEDIDO_UNIDAD, objReporte.DIAS_STOCK_DS });
-            Assert.Equal(new object[] { 1.5m, 5, (intMinima + 1) / 2, (intMaxima - 9) / 2 }, new object[] { objReporte.VENTA_PROMEDIO_DIARIO_CPR_CAJAS,
-                objReporte.INV_EXISTENCIA_ACTUAL_CAJAS, objReporte.INV_EXISTENCIA_MINIMA_CAJAS, objReporte.CANTIDAD_PEDIDO_CAJAS });
+            Assert.Equal(new object[] { DateTime.Today.AddDays(-30), 30, 15, 5, 1.6667m, 50m, 10, 9, 34, 24, 6 },
+                new object[] { objReporte.FECHA_INICIO, objReporte.DIAS_ANALIZAR, objReporte.ABSTECIMIENTO_ANALIZAR_TA, objReporte.DIASLLEGARPEDIDO_ANALIZAR_TR,
+                    objReporte.VENTA_PROMEDIO_DIARIO_CPR_UNIDAD, objReporte.VENTA_PROMEDIO_MENSUAL_VPM_UNIDAD, objReporte.INV_EXISTENCIA_ACTUAL_UNIDAD,
+                    objReporte.INV_EXISTENCIA_MINIMA_UNIDAD, objReporte.INV_EXISTENCIA_MAXIMA_UNIDAD, objReporte.CANTIDAD_PEDIDO_UNIDAD, objReporte.DIAS_STOCK_DS });
+            Assert.Equal(new object[] { 0.0833m, 2.5m, 0, 1, 2, 2 }, new object[] { objReporte.VENTA_PROMEDIO_DIARIO_CPR_CAJAS, objReporte.VENTA_PROMEDIO_MENSUAL_VPM_CAJAS,
+                objReporte.INV_EXISTENCIA_ACTUAL_CAJAS, objReporte.INV_EXISTENCIA_MINIMA_CAJAS, objReporte.INV_EXISTENCIA_MAXIMA_CAJAS, objReporte.CANTIDAD_PEDIDO_CAJAS });
 
             clsCompra objCompra = Assert.Single(clsCompra.funSelectProductoComprasReporteMaxMin("LOS50", "", 0, "", 0, "", "", intEmp, 0, 0, 1, 4));
-            Assert.Equal(new[] { intMinima, intMaxima, intMaxima - 10 }, new[] { objCompra.INV_EXISTENCIA_MINIMA, objCompra.INV_EXISTENCIA_MAXIMA, objCompra.COM_CANTIDAD_PEDIDO });
+            Assert.Equal(new[] { 9, 34, 24 }, new[] { objCompra.INV_EXISTENCIA_MINIMA, objCompra.INV_EXISTENCIA_MAXIMA, objCompra.COM_CANTIDAD_PEDIDO });
             clsCompra objLote = Assert.Single(clsCompra.funSelectProductoComprasBarrasMLote("", "786LOS50", 0, "", 0, "", "", intEmp, 0, 0, 1, 4));
-            Assert.Equal(new[] { 3m, 21m }, new[] { objLote.PROMEDIODIARIO, objLote.PROMEDIOSEMANAL });
+            Assert.Equal(new[] { 1.6667m, 11.6667m }, new[] { objLote.PROMEDIODIARIO, objLote.PROMEDIOSEMANAL });
         }
 
         [Fact]
