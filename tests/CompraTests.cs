@@ -31,13 +31,14 @@ namespace InventarioLogica.Tests
             Ayuda.funCompra(objUnidad, 1, "C1", 12, 2m);
             int intProveedor = Ayuda.funProveedor("Leterago", 1);
             funPlan(objUnidad, intProveedor, 2.5m, 5m, 1);
+            funPlan(objUnidad, Ayuda.funProveedor("Difare", 1), 2.6m, 0m, 0);
 
-            clsCompra objFila = Assert.Single(clsCompra.funSelectProductoCompras("CET10", "", 0, "", 0, "", "", intEmp, 0, 0, 1));
+            clsCompra objFila = clsCompra.funSelectProductoCompras("CET10", "", 0, "", 0, "", "", intEmp, 0, 0, 1).Single(c => c.TER_ID == intProveedor);
             Assert.Equal(new object[] { intProveedor, "Leterago", objUnidad.PRU_ID, 12, 50, 2.5m, 5m, 1, 5m, 38, 95m }, new object[] { objFila.TER_ID,
                 objFila.TER_RAZONSOCIAL, objFila.PRU_ID, objFila.INV_EXISTENCIA_ACTUAL, objFila.INV_EXISTENCIA_MAXIMA, objFila.PPR_PVF,
                 objFila.PPR_PTJE_DESCUENTO, objFila.PPR_BONIFICACION, objFila.PPC_PVP, objFila.COM_CANTIDAD_PEDIDO, objFila.COM_VALOR_PEDIDO });
-            Assert.Equal(38, Assert.Single(clsCompra.funSelectProductoComprasBase("", "786CET10", 0, "", 0, "", "", intEmp, 0, 0, 1, "SELECT_COMPRAS_BARRAS")).COM_CANTIDAD_PEDIDO);
-            Assert.Single(clsCompra.funSelectProductoComprasBasePorTercero("CET10", "", 0, "", 0, "", "", intEmp, 0, 0, 1, "SELECT_COMPRAS_SAP", intProveedor));
+            Assert.Equal(new[] { 38, 38 }, clsCompra.funSelectProductoComprasBase("", "786CET10", 0, "", 0, "", "", intEmp, 0, 0, 1, "SELECT_COMPRAS_BARRAS").Select(c => c.COM_CANTIDAD_PEDIDO));
+            Assert.Equal(intProveedor, Assert.Single(clsCompra.funSelectProductoComprasBasePorTercero("CET10", "", 0, "", 0, "", "", intEmp, 0, 0, 1, "SELECT_COMPRAS_SAP", intProveedor)).TER_ID);
         }
 
         [Fact]

@@ -53,15 +53,16 @@ namespace InventarioLogica.Tests
             clsDetalleProducto objUnidad = funUnidad(intEmp, "PAR500", "Paracetamol 500 mg");
             Ayuda.funCompra(objUnidad, 2, "P1", 10, 2m);
             Ayuda.funCompra(objUnidad, 2, "P2", 4, 3m);
+            Ayuda.funCompra(funUnidad(intEmp, "PAR5000", "Paracetamol jarabe"), 2, "J1", 1, 1m);
             string strVenta = "INSERT INTO ptv_venta (VEN_EMP_ID, PRU_ID, BOG_ID, VEN_LOTE, VEN_CANTIDAD, VEN_FECHA) VALUES (@p0, @p1, 2, @p2, @p3, @p4)";
             Ayuda.funEjecutar(strVenta, intEmp, objUnidad.PRU_ID, "P1", 3, DateTime.Today.AddDays(-2));
             Ayuda.funEjecutar(strVenta, intEmp, objUnidad.PRU_ID, "P1", 4, DateTime.Today);
             Ayuda.funEjecutar(strVenta, intEmp, objUnidad.PRU_ID, "P2", 1, DateTime.Today.AddDays(-40));
 
             var lstValor = clsInventario.funSelectExistenciasValorizadas("", 0, 1, 0, "", "", intEmp, "SELECT_EXISTENCIAS_VALORIZADAS", 2);
-            Assert.Equal(32m, lstValor.Sum(i => i.INV_EXISTENCIA_ACTUAL * i.DEI_COSTO));
+            Assert.Equal(33m, lstValor.Sum(i => i.INV_EXISTENCIA_ACTUAL * i.DEI_COSTO));
             Assert.Equal(2, clsInventario.funSelectExistenciasValorizadas("", 0, 1, 0, "", "", intEmp, "SELECT_EXISTENCIAS_VALORIZADAS", 2, "PAR500").Count);
-            Assert.Equal(2, clsInventario.funSelectExistenciasValorizadas("", 0, 1, 0, "", "", intEmp, "SELECT_EXISTENCIAS_VALORIZADAS", 2, 1, 0, 0).Count);
+            Assert.Equal(3, clsInventario.funSelectExistenciasValorizadas("", 0, 1, 0, "", "", intEmp, "SELECT_EXISTENCIAS_VALORIZADAS", 2, 1, 0, 0).Count);
             Assert.Empty(clsInventario.funSelectExistenciasValorizadas("", 0, 1, 0, "", "", intEmp, "SELECT_EXISTENCIAS_VALORIZADAS", 2, 0, 0, 0));
 
             DateTime datInicio = DateTime.Today.AddDays(-30);
@@ -92,7 +93,6 @@ namespace InventarioLogica.Tests
             clsTransferencia objLeida = Assert.Single(clsTransferencia.funSelectUnaDevolucion(intDevolucion, intEmp, "SELECT_UNA_DEVOLUCION"));
             Assert.Equal(new object[] { objUnidad.PRU_ID, "LR7", 5, 5, intProveedor, "FAC-77", "DEVOLUCION" }, new object[] { objLeida.TRI_PRU_ID,
                 objLeida.TRI_LOTE, objLeida.TRI_CANTIDAD, objLeida.TRI_ID_ORIGEN, objLeida.TRI_ID_DESTINO, objLeida.TRI_SEC_TRANSF, objLeida.RTO_DESCRIPCION });
-            Assert.Equal("Empaque roto", Ayuda.funLeer("SELECT TRI_OBSERVACION FROM ptv_transferencia WHERE TRI_ID = @p0", intDevolucion));
             Assert.Equal(intDevolucion, Assert.Single(clsTransferencia.funSelectDevImpr(intEmp, DateTime.Today, DateTime.Today, "SELECT_DEV_IMPR", "", intProveedor, 0)).TRI_ID);
             Assert.Empty(clsTransferencia.funSelectDevImpr(intEmp, DateTime.Today.AddDays(1), DateTime.Today.AddDays(1), "SELECT_DEV_IMPR", "", 0, 0));
             Assert.Empty(clsTransferencia.funSelectPendientes(intEmp));

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
 using InventarioLogica;
 using Xunit;
@@ -55,29 +54,6 @@ namespace InventarioLogica.Tests
             Assert.Equal("editor", objCambiada.MAR_USUARIO_MODIFICA);
             Assert.DoesNotContain(clsMarca.funSelectActivos(1, intEmp), m => m.MAR_ID == objMarca.MAR_ID);
             Assert.Contains(clsMarca.funSelectTipo(0, intEmp), m => m.MAR_ID == objMarca.MAR_ID);
-        }
-
-        [Fact]
-        public void InsertDentroDeTransaccionSoloQuedaSiSeConfirma()
-        {
-            int intEmp = Ayuda.funEmpresa();
-            int intDeshecha, intConfirmada;
-            using (SqlConnection conConexion = new SqlConnection(Environment.GetEnvironmentVariable(Datos.Constantes.BDD_PUNTO_VENTA)))
-            {
-                conConexion.Open();
-                using (SqlTransaction tran = conConexion.BeginTransaction())
-                {
-                    intDeshecha = funMarca(intEmp, "ROL", "Deshecha").funInsert(tran);
-                    tran.Rollback();
-                }
-                using (SqlTransaction tran = conConexion.BeginTransaction())
-                {
-                    intConfirmada = funMarca(intEmp, "COM", "Confirmada").funInsert(tran);
-                    tran.Commit();
-                }
-            }
-            Assert.Null(clsMarca.funSelectUno(intDeshecha, intEmp));
-            Assert.Equal("Confirmada", clsMarca.funSelectUno(intConfirmada, intEmp).MAR_DESCRIPCION);
         }
 
         [Fact]

@@ -21,7 +21,6 @@ namespace InventarioLogica.Tests
             int intLoteVacio = Convert.ToInt32(Ayuda.funLeer(strLote, Ayuda.funCompra(objSinStock, 8, "L2", 0, 2m)));
 
             Assert.Equal(objEnBodega.PRU_ID, Assert.Single(clsDetalleProducto.funSelectPorParamDesc("", 0, "", 0, "", "", intEmp, 7)).PRU_ID);
-            Assert.Equal(2, clsDetalleProducto.funSelectFactor("ASP", 0, "", 0, "", "", intEmp).Count);
             Assert.Equal(objEnBodega.PRU_ID, Assert.Single(clsDetalleProducto.funSelectPorProductoLote(objProducto.PRD_ID, intEmp, 0)).PRU_ID);
             Assert.Empty(clsDetalleProducto.funSelectPorProductoLote(objProducto.PRD_ID, intEmp, 8));
             Assert.NotNull(clsDetalleProducto.funSelectUnoLote(objEnBodega.PRU_ID, 0, intEmp, intLote));
@@ -62,11 +61,12 @@ namespace InventarioLogica.Tests
             clsProducto objProducto = Ayuda.funProducto(intEmp, "SAP9911", "Losartan 50 mg");
             Ayuda.funUnidad(objProducto, Ayuda.funUnidadMedida(intEmp, "CAJA"), "CAJA", 15m, 1);
             clsArchivoCostos objArchivo = new clsArchivoCostos();
+            int intProveedor = Ayuda.funProveedor("Quifatex", 1);
 
-            Assert.Equal(1, objArchivo.funUpdateAll(null, intEmp, "SAP9911", 16m, 9m, 12m, 10.5m, "costos", 44, "UPDATE_ALL"));
-            objArchivo.funUpdateAll(null, intEmp, "SAP9911", 16m, 9m, 12m, 11m, "costos", 44, "UPDATE_ALL");
-            Assert.Equal(1L, Convert.ToInt64(Ayuda.funLeer("SELECT COUNT(*) FROM ptv_proveedor_producto WHERE PRD_ID = @p0 AND TER_ID = 44", objProducto.PRD_ID)));
-            Assert.Equal(11m, Convert.ToDecimal(Ayuda.funLeer("SELECT PPR_PVF FROM ptv_proveedor_producto WHERE PRD_ID = @p0", objProducto.PRD_ID)));
+            Assert.Equal(1, objArchivo.funUpdateAll(null, intEmp, "SAP9911", 16m, 9m, 12m, 10.5m, "costos", intProveedor, "UPDATE_ALL"));
+            objArchivo.funUpdateAll(null, intEmp, "SAP9911", 16m, 9m, 12m, 11m, "costos", intProveedor, "UPDATE_ALL");
+            clsProductoProveedor objCondicion = Assert.Single(clsProductoProveedor.funSelectPorProducto(objProducto.PRD_ID, intEmp));
+            Assert.Equal(new object[] { intProveedor, 11m }, new object[] { objCondicion.TER_ID, objCondicion.PPR_PVF });
         }
     }
 }

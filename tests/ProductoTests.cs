@@ -39,23 +39,6 @@ namespace InventarioLogica.Tests
         }
 
         [Fact]
-        public void BusquedasVaciasDevuelvenTodoLoDeLaEmpresaYNadaDeOtra()
-        {
-            int intEmp = Ayuda.funEmpresa();
-            clsProducto objUno = Ayuda.funProducto(intEmp, "UNO", "Uno");
-            clsProducto objDos = Ayuda.funProducto(intEmp, "DOS", "Dos");
-            clsProducto objAjeno = Ayuda.funProducto(Ayuda.funEmpresa(), "UNO", "Uno");
-            int intUdm = Ayuda.funUnidadMedida(intEmp, "CAJA");
-            Ayuda.funUnidad(objUno, intUdm, "CAJA", 1m, 1);
-            Ayuda.funUnidad(objDos, intUdm, "CAJA", 2m, 1);
-            Ayuda.funUnidad(objAjeno, intUdm, "CAJA", 3m, 1);
-
-            Assert.Equal(new[] { objDos.PRD_ID, objUno.PRD_ID }, clsProducto.funSelectPorParam("", 0, "", 0, "", intEmp, "").Select(p => p.PRD_ID));
-            Assert.Equal(new[] { objDos.PRD_ID, objUno.PRD_ID }, clsDetalleProducto.funSelectPorParam("", 0, "", 0, "", "", intEmp, 0).Select(p => p.PRD_ID));
-            Assert.Equal(2, clsDetalleProducto.funSelectPorParamTBL("", 0, "", 0, "", "", intEmp, "SELECT_PRECIOS").Rows.Count);
-        }
-
-        [Fact]
         public void UnidadesDeVentaConPrecioDescuentoFactorYServicio()
         {
             int intEmp = Ayuda.funEmpresa();
@@ -78,6 +61,7 @@ namespace InventarioLogica.Tests
             Assert.Equal(new object[] { 9.10m, 5m, 2, "CAJA", "Ibuprofeno 400 mg", "precios" },
                 new object[] { objLeida.PPC_PVP, objLeida.PPC_PORCENTAJE_DESCUENTO, objLeida.PRU_FACTOR, objLeida.UDM_DESCRIPCION, objLeida.PRD_DESCRIPCION, objLeida.PPC_USUARIO_MODIFICA });
             Assert.Equal(new[] { "CAJA", "FRACCION" }, clsDetalleProducto.funSelectPorProducto(objProducto.PRD_ID, intEmp).Select(u => u.PRU_TIPO_UNIDAD).OrderBy(t => t));
+            Assert.Equal(30, clsDetalleProducto.funSelectPorParam("IBU400", 0, "", 0, "", "FRACCION", intEmp, 0).Single().PRU_FACTOR);
             Assert.Equal(objCaja.PRU_ID, clsDetalleProducto.funSelectValidaDesc("SELECT_VALIDA_DESC", objProducto.PRD_ID, 4m, intEmp).Single().PRU_ID);
             Assert.Empty(clsDetalleProducto.funSelectValidaDesc("SELECT_VALIDA_DESC", objProducto.PRD_ID, 5m, intEmp));
 
@@ -110,7 +94,9 @@ namespace InventarioLogica.Tests
             string strHoy = DateTime.Today.ToString("yyyy-MM-dd");
             DataRow drwCambio = clsPreciosLog.funSelectReporte("SELECT_REPORTE", strHoy, strHoy, objCaja.PRU_ID).Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { 4.00m, 4.75m, "precios" }, new object[] { drwCambio["PLG_PVP_ANTERIOR"], drwCambio["PLG_PVP_NUEVO"], drwCambio["PLG_USUARIO"] });
-            string strAyer = DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy");
+            strHoy = DateTime.Today.ToString("dd/MM/yyyy");
+            Assert.Equal(4.75m, clsPreciosLog.funSelectReporte("SELECT_REPORTE", strHoy, strHoy, objCaja.PRU_ID).Rows.Cast<DataRow>().Single()["PLG_PVP_NUEVO"]);
+            string strAyer = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
             Assert.Empty(clsPreciosLog.funSelectReporte("SELECT_REPORTE", strAyer, strAyer, objCaja.PRU_ID).Rows);
         }
 

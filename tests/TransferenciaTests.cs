@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using System.Linq;
 using InventarioLogica;
 using Xunit;
@@ -44,37 +43,17 @@ namespace InventarioLogica.Tests
             Assert.Equal(objTransferencia.TRI_ID, Assert.Single(clsTransferencia.funSelectPorLote(intEmp, "C1", objUnidad.PRU_ID, 11)).TRI_ID);
             Assert.Equal(10, funExistencia("CIP500", intEmp, 11));
 
-            objTransferencia.TRI_CANTIDAD_RECIBIDA = 10;
+            objTransferencia.TRI_CANTIDAD_RECIBIDA = 6;
             objTransferencia.TRI_ESTADO_TRANSFERENCIA = 2;
             objTransferencia.TRI_USUARIO_CREA = "sucursal";
-            objTransferencia.TRI_USUARIO_MODIFICA = "Llego completo";
+            objTransferencia.TRI_USUARIO_MODIFICA = "Llegaron 6 de 10";
             Assert.Equal(objTransferencia.TRI_ID, objTransferencia.funUpdateTransferencia(null));
 
-            Assert.Equal(new[] { 0, 10 }, new[] { funExistencia("CIP500", intEmp, 11), funExistencia("CIP500", intEmp, 12) });
+            Assert.Equal(new[] { 4, 6 }, new[] { funExistencia("CIP500", intEmp, 11), funExistencia("CIP500", intEmp, 12) });
             Assert.Equal(3m, Assert.Single(clsInventario.funSelectPorSentenciaAll("SELECT_INVENTARIO_LOTE", "CIP500", "", 0, "", 0, "", "", intEmp, 12)).DEI_COSTO);
             Assert.Empty(clsTransferencia.funSelectPendientes(intEmp));
             clsTransferencia objRecibida = clsTransferencia.funSelectUnoBodega(objTransferencia.TRI_ID, intEmp);
-            Assert.Equal(new object[] { "RECIBIDA", 10, "sucursal" }, new object[] { objRecibida.TRI_ESTADO, objRecibida.TRI_CANTIDAD_RECIBIDA, objRecibida.TRI_USUARIO_MODIFICA });
-        }
-
-        [Fact]
-        public void UnaRecepcionParcialSoloMueveLoRecibido()
-        {
-            int intEmp = Ayuda.funEmpresa();
-            clsDetalleProducto objUnidad = funUnidadConStock(intEmp, "DIC50", 13);
-            clsTransferencia objTransferencia = funEnviar(objUnidad, 13, 14);
-            objTransferencia.TRI_CANTIDAD_RECIBIDA = 6;
-            objTransferencia.TRI_ESTADO_TRANSFERENCIA = 2;
-
-            using (SqlConnection conConexion = new SqlConnection(Environment.GetEnvironmentVariable("BDD_PUNTO_VENTA")))
-            {
-                conConexion.Open();
-                SqlTransaction tran = conConexion.BeginTransaction();
-                objTransferencia.funUpdateTransferencia(tran);
-                tran.Commit();
-            }
-
-            Assert.Equal(new[] { 4, 6 }, new[] { funExistencia("DIC50", intEmp, 13), funExistencia("DIC50", intEmp, 14) });
+            Assert.Equal(new object[] { "RECIBIDA", 6, "sucursal" }, new object[] { objRecibida.TRI_ESTADO, objRecibida.TRI_CANTIDAD_RECIBIDA, objRecibida.TRI_USUARIO_MODIFICA });
         }
 
         [Fact]
