@@ -100,10 +100,6 @@ namespace SqlServerStandIn
         {
             int intPedido = (int)Tds.funU32(d, 8);
             string strBase = Tds.funUnicode(d, Tds.funU16(d, 68), Tds.funU16(d, 70));
-            if (strBase == "")
-            {
-                strBase = "PuntoVenta";
-            }
             try
             {
                 conMaria = new MySqlConnection(new MySqlConnectionStringBuilder(strMaria)
@@ -197,7 +193,6 @@ namespace SqlServerStandIn
                 }
                 strNombre = Tds.funUnicode(d, p, intLargoNombre);
                 p += intLargoNombre * 2 + 2;
-                strNombre = strNombre.Substring(strNombre.LastIndexOf('.') + 1).Trim('[', ']');
                 List<KeyValuePair<string, object>> lisParametros = new List<KeyValuePair<string, object>>();
                 while (p < d.Length && d[p] != 0x80 && d[p] != 0xFF && d[p] != 0xFE)
                 {

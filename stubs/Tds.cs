@@ -102,15 +102,14 @@ namespace SqlServerStandIn
         public static int funSaltarCabeceras(byte[] d) { return (int)funU32(d, 0); }
 
         // Lee TYPE_INFO y el valor de un parametro RPC; deja p tras el valor. Devuelve null para NULL.
+        // Los parametros de la libreria llegan como int y long (INTN), DateTime (DATETIMN de 8 bytes), decimal (NUMERICN)
+        // y string (NVARCHAR, en forma PLP cuando es largo).
         public static object funLeerValor(byte[] d, ref int p)
         {
             byte bytTipo = d[p++];
             switch (bytTipo)
             {
                 case 0x26: // INTN
-                case 0x68: // BITN
-                case 0x6D: // FLTN
-                case 0x6E: // MONEYN
                 case 0x6F: // DATETIMN
                     {
                         p++;
@@ -118,14 +117,9 @@ namespace SqlServerStandIn
                         int q = p;
                         p += intLargo;
                         if (intLargo == 0) return null;
-                        if (bytTipo == 0x68) return d[q] != 0;
-                        if (bytTipo == 0x26) return intLargo == 1 ? d[q] : intLargo == 2 ? BitConverter.ToInt16(d, q) : intLargo == 4 ? BitConverter.ToInt32(d, q) : (object)BitConverter.ToInt64(d, q);
-                        if (bytTipo == 0x6D) return intLargo == 4 ? BitConverter.ToSingle(d, q) : BitConverter.ToDouble(d, q);
-                        if (bytTipo == 0x6E) return intLargo == 4 ? BitConverter.ToInt32(d, q) / 10000m : (((long)BitConverter.ToInt32(d, q) << 32) | funU32(d, q + 4)) / 10000m;
-                        if (intLargo == 4) return FECHA_BASE.AddDays(funU16(d, q)).AddMinutes(funU16(d, q + 2));
+                        if (bytTipo == 0x26) return intLargo == 4 ? BitConverter.ToInt32(d, q) : (object)BitConverter.ToInt64(d, q);
                         return FECHA_BASE.AddDays(BitConverter.ToInt32(d, q)).AddMilliseconds(Math.Round(funU32(d, q + 4) / 0.3));
                     }
-                case 0x6A: // DECIMALN
                 case 0x6C: // NUMERICN
                     {
                         p += 2;
@@ -139,28 +133,10 @@ namespace SqlServerStandIn
                         decimal decValor = (decimal)new BigInteger(bytMagnitud) / (decimal)BigInteger.Pow(10, bytEscala);
                         return d[q] == 1 ? decValor : -decValor;
                     }
-                case 0x2A: // DATETIME2N
-                case 0x28: // DATEN
-                    {
-                        byte bytEscala = bytTipo == 0x2A ? d[p++] : (byte)0;
-                        int intLargo = d[p++];
-                        int q = p;
-                        p += intLargo;
-                        if (intLargo == 0) return null;
-                        int intHora = intLargo - 3;
-                        long lngHora = 0;
-                        for (int k = intHora - 1; k >= 0; k--) lngHora = (lngHora << 8) | d[q + k];
-                        int intDias = d[q + intHora] | (d[q + intHora + 1] << 8) | (d[q + intHora + 2] << 16);
-                        return new DateTime(1, 1, 1).AddDays(intDias).AddTicks(lngHora * (long)Math.Pow(10, 7 - bytEscala));
-                    }
                 case 0xE7: // NVARCHAR
-                case 0xEF: // NCHAR
-                case 0xA7: // BIGVARCHAR
-                case 0xAF: // BIGCHAR
                     {
                         ushort intMax = funU16(d, p);
                         p += 2 + 5;
-                        Encoding objCodigo = bytTipo == 0xE7 || bytTipo == 0xEF ? Encoding.Unicode : Encoding.Latin1;
                         if (intMax == 0xFFFF)
                         {
                             ulong lngTotal = BitConverter.ToUInt64(d, p);
@@ -174,13 +150,13 @@ namespace SqlServerStandIn
                                 p += 4 + (int)intTrozo;
                             }
                             p += 4;
-                            return objCodigo.GetString(objTexto.ToArray());
+                            return Encoding.Unicode.GetString(objTexto.ToArray());
                         }
                         ushort intLargo = funU16(d, p);
                         p += 2;
                         if (intLargo == 0xFFFF) return null;
                         p += intLargo;
-                        return objCodigo.GetString(d, p - intLargo, intLargo);
+                        return Encoding.Unicode.GetString(d, p - intLargo, intLargo);
                     }
                 default:
                     throw new NotSupportedException("Tipo TDS 0x" + bytTipo.ToString("X2") + " no soportado por el stand-in.");
