@@ -24,7 +24,8 @@ if ! mariadb-admin --socket="$SOCK" -u root ping >/dev/null 2>&1; then
         mariadb-install-db --user=root --datadir="$RUN/data" --auth-root-authentication-method=normal >"$RUN/install.log" 2>&1
     fi
     log "starting MariaDB on 127.0.0.1:$MARIADB_PORT"
-    nohup mariadbd --user=root --datadir="$RUN/data" --socket="$SOCK" --bind-address=127.0.0.1 \
+    mkdir -p "$RUN/tmp"
+    nohup mariadbd --user=root --datadir="$RUN/data" --socket="$SOCK" --bind-address=127.0.0.1 --tmpdir="$RUN/tmp" \
         --port="$MARIADB_PORT" --pid-file="$RUN/mariadb.pid" --log-error="$RUN/mariadb.log" >/dev/null 2>&1 &
     for _ in $(seq 60); do
         mariadb-admin --socket="$SOCK" -u root ping >/dev/null 2>&1 && break

@@ -2,7 +2,7 @@
 -- Filtros: texto vacio o id 0 no filtra; intMinMax 1 (o no enviado) deja todas las unidades y otro valor solo las que
 -- estan bajo su existencia minima (funSelectPorParamLote lo llama intTodos).
 -- Consultas, una fila por registro de existencias (unidad y bodega): SELECT_PRODUCTO, SELECT_POR_BARRAS, SELECT_POR_CODIGO,
--- SELECT_INVENTARIO. Una fila por lote (INV_EXISTENCIA_ACTUAL es la cantidad del lote; DEI_VALOR = cantidad x costo):
+-- SELECT_INVENTARIO. Una fila por lote (INV_EXISTENCIA_ACTUAL es la cantidad del lote):
 -- SELECT_INVENTARIO_LOTE, SELECT_INVENTARIO_LOTESAP (el codigo SAP, PRD_CODIGO, igual a varCodigo) y las de reportes.
 -- Sentencias elegidas para los metodos que reciben la sentencia:
 --   funSelectPorSentencia: SELECT_PRODUCTO, SELECT_POR_BARRAS, SELECT_POR_CODIGO o SELECT_INVENTARIO.
@@ -69,7 +69,7 @@ BEGIN
                COALESCE(d.DEI_CANTIDAD, v.INV_EXISTENCIA_ACTUAL) AS INV_EXISTENCIA_ACTUAL, v.INV_EXISTENCIA_RESERVADA, v.INV_ESTADO,
                v.INV_USUARIO_CREA, v.INV_FECHA_CREA, v.INV_USUARIO_MODIFICA, v.INV_FECHA_MODIFICA, d.DEI_ID, d.DEI_LOTE,
                d.DEI_FECHA_ELABORACION, d.DEI_FECHA_CADUCIDAD, d.DEI_COSTO, d.DEI_PVF, d.DEI_MARGEN, d.DEI_CANTIDAD,
-               d.DEI_CANTIDAD * d.DEI_COSTO AS DEI_VALOR, v.PRD_TIPO_PERCHA, v.PRD_TIPO_BANDEJA,
+               v.PRD_TIPO_PERCHA, v.PRD_TIPO_BANDEJA,
                (SELECT SUM(s.VEN_CANTIDAD) FROM ptv_venta s
                 WHERE s.PRU_ID = v.PRU_ID AND s.BOG_ID <=> v.BOG_ID AND s.VEN_LOTE <=> d.DEI_LOTE
                   AND DATE(s.VEN_FECHA) BETWEEN DATE(datFechaElabora) AND DATE(datFechaCaduca)) AS VEN_CANTIDAD
