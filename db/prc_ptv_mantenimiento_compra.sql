@@ -10,12 +10,11 @@
 --   (funSelectProductoComprasBasePorTercero envia -1 si no lo recibe); intMinMax 1 (o no enviado) todas, otro valor solo
 --   las que estan bajo su minima.
 --   SELECT_COMPRAS_REPORTE_MAX_MIN: con los ajustes de ptv_ajuste_max_min (02_ajustes.sql) y las ventas (ptv_venta) de los
---   DIAS_ANALIZAR dias antes de hoy: diaria = vendido / DIAS_ANALIZAR, mensual = diaria x 30, minima = diaria x TR
---   (DIASLLEGARPEDIDO_ANALIZAR_TR), maxima = minima + diaria x TA (ABSTECIMIENTO_ANALIZAR_TA), redondeadas hacia arriba;
---   pedido = maxima - actual cuando es positivo; dias de stock = actual / diaria. Las columnas _CAJAS dividen para
---   PRU_FACTOR (unidades de venta por caja). Cada cifra sale del total vendido (multiplica antes de dividir), no de la
---   diaria ya redondeada. La misma fila lleva las columnas de clsCompra (minima, maxima y pedido
---   calculados).
+--   DIAS_ANALIZAR dias antes de hoy, cada cifra del total vendido (se multiplica antes de dividir para DIAS_ANALIZAR):
+--   diaria = vendido / dias, mensual = vendido x 30 / dias, minima = vendido x TR (DIASLLEGARPEDIDO_ANALIZAR_TR) / dias,
+--   maxima = vendido x (TR + TA (ABSTECIMIENTO_ANALIZAR_TA)) / dias, redondeadas hacia arriba; pedido = maxima - actual
+--   cuando es positivo; dias de stock = actual x dias / vendido. Las columnas _CAJAS dividen para PRU_FACTOR (unidades de
+--   venta por caja). La misma fila lleva las columnas de clsCompra (minima, maxima y pedido calculados).
 --   SELECT_OFERTAS: proveedores que ofrecen la unidad intID con PVF menor, descuento o bonificacion mayores que los enviados.
 -- Sentencias elegidas para los metodos que reciben la sentencia:
 --   funSelectProductoComprasBase y funSelectProductoComprasBasePorTercero: cualquiera de las consultas de compra.

@@ -94,8 +94,8 @@ namespace InventarioLogica.Tests
             string strHoy = DateTime.Today.ToString("yyyy-MM-dd");
             DataRow drwCambio = clsPreciosLog.funSelectReporte("SELECT_REPORTE", strHoy, strHoy, objCaja.PRU_ID).Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { 4.00m, 4.75m, "precios" }, new object[] { drwCambio["PLG_PVP_ANTERIOR"], drwCambio["PLG_PVP_NUEVO"], drwCambio["PLG_USUARIO"] });
-            strHoy = DateTime.Today.ToString("dd/MM/yyyy");
-            Assert.Equal(4.75m, clsPreciosLog.funSelectReporte("SELECT_REPORTE", strHoy, strHoy, objCaja.PRU_ID).Rows.Cast<DataRow>().Single()["PLG_PVP_NUEVO"]);
+            string strHoyDma = DateTime.Today.ToString("dd/MM/yyyy");
+            Assert.Equal(4.75m, clsPreciosLog.funSelectReporte("SELECT_REPORTE", strHoyDma, strHoyDma, objCaja.PRU_ID).Rows.Cast<DataRow>().Single()["PLG_PVP_NUEVO"]);
             string strAyer = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
             Assert.Empty(clsPreciosLog.funSelectReporte("SELECT_REPORTE", strAyer, strAyer, objCaja.PRU_ID).Rows);
         }
