@@ -1,7 +1,7 @@
 -- prc_ptv_mantenimiento_sintoma (clsSintoma): sintomas de la empresa y sus productos (ptv_producto_sintoma).
 -- Sentencias: SELECT_ACTIVOS, SELECT_TIPO (por estado), SELECT_TODOS (por codigo), SELECT_DESC (activos, por descripcion),
--- SELECT_DESC_MAN (todos, por descripcion), SELECT_PARAM, SELECT_UN_COMBO, SELECT_UNO, INSERT (funInsertMan inserta y
--- devuelve el SIN_ID nuevo; funUpdateMan envia INSERT con el intID del sintoma: entonces lo actualiza y devuelve su id),
+-- SELECT_DESC_MAN (todos, por descripcion), SELECT_PARAM, SELECT_UN_COMBO, SELECT_UNO, INSERT (funInsertMan: devuelve el
+-- SIN_ID nuevo), UPDATE (funUpdateMan: actualiza el sintoma intID y devuelve su id),
 -- INSERT_PROD_SIN (devuelve el SIP_ID nuevo), UPDATE_PROD_SIN (devuelve el SIP_ID), SELECT_UN_PROD_SIN (un enlace),
 -- SELECT_ALL_PROD_SIN (los sintomas de un producto; SIN_ESTADO es el estado del enlace).
 DELIMITER //
@@ -43,11 +43,11 @@ BEGIN
         SELECT SIN_ID, SIN_DESCRIPCION FROM ptv_sintoma WHERE SIN_EMP_ID = intEmpID AND SIN_ID = intID;
     WHEN varSentencia = 'SELECT_UNO' THEN
         SELECT * FROM ptv_sintoma WHERE SIN_EMP_ID = intEmpID AND SIN_ID = intID;
-    WHEN varSentencia = 'INSERT' AND IFNULL(intID, 0) = 0 THEN
+    WHEN varSentencia = 'INSERT' THEN
         INSERT INTO ptv_sintoma (SIN_EMP_ID, SIN_CODIGO, SIN_DESCRIPCION, SIN_ESTADO, SIN_USUARIO_CREA, SIN_FECHA_CREA)
         VALUES (intEmpID, varCodigo, varDescripcion, intEstado, varUsuarioCrea, NOW());
         SELECT LAST_INSERT_ID() AS SIN_ID;
-    WHEN varSentencia = 'INSERT' THEN
+    WHEN varSentencia = 'UPDATE' THEN
         UPDATE ptv_sintoma
         SET SIN_CODIGO = varCodigo, SIN_DESCRIPCION = varDescripcion, SIN_ESTADO = intEstado,
             SIN_USUARIO_MODIFICA = varUsuarioCrea, SIN_FECHA_MODIFICA = NOW()

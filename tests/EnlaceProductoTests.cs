@@ -17,7 +17,7 @@ namespace InventarioLogica.Tests
             clsSintoma objDolor = new clsSintoma { SIN_EMP_ID = intEmp, SIN_CODIGO = "DOL", SIN_DESCRIPCION = "Dolor", SIN_ESTADO = 1, SIN_USUARIO_CREA = "prueba" };
             objDolor.SIN_ID = objDolor.funInsertMan(null);
 
-            // funUpdateMan envia INSERT con el id: cambia ese sintoma y no agrega otro.
+            // funUpdateMan cambia ese sintoma y no agrega otro.
             objFiebre.SIN_DESCRIPCION = "Fiebre alta";
             objFiebre.SIN_USUARIO_CREA = "editor";
             Assert.Equal(objFiebre.SIN_ID, objFiebre.funUpdateMan(null));

@@ -215,7 +215,7 @@ namespace InventarioLogica
         public int funUpdateMan(SqlTransaction tran)
         {
             int num = 0;
-            SqlParameter[] cmdParms = new SqlParameter[] { new SqlParameter("@varSentencia", "INSERT"), new SqlParameter("@varCodigo", this.SIN_CODIGO), new SqlParameter("@varDescripcion", this.SIN_DESCRIPCION), new SqlParameter("@intEstado", this.SIN_ESTADO), new SqlParameter("@varUsuarioCrea", this.SIN_USUARIO_CREA), new SqlParameter("@intEmpID", this.SIN_EMP_ID), new SqlParameter("@intID", this.SIN_ID) };
+            SqlParameter[] cmdParms = new SqlParameter[] { new SqlParameter("@varSentencia", "UPDATE"), new SqlParameter("@varCodigo", this.SIN_CODIGO), new SqlParameter("@varDescripcion", this.SIN_DESCRIPCION), new SqlParameter("@intEstado", this.SIN_ESTADO), new SqlParameter("@varUsuarioCrea", this.SIN_USUARIO_CREA), new SqlParameter("@intEmpID", this.SIN_EMP_ID), new SqlParameter("@intID", this.SIN_ID) };
             if (tran == null)
             {
                 num = Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms));
