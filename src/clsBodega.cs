@@ -336,11 +336,11 @@ namespace InventarioLogica
 
             if (tran == null)
             {
-                Convert.ToInt32(Datos.SqlData.Scalar(Datos.Constantes.BDD_PUNTO_VENTA, strSP, paParameters));
+                Datos.SqlData.Scalar(Datos.Constantes.BDD_PUNTO_VENTA, strSP, paParameters);
             }
             else
             {
-                Convert.ToInt32(Datos.SqlData.Scalar(tran, strSP, paParameters));
+                Datos.SqlData.Scalar(tran, strSP, paParameters);
             }
         }
         #endregion

@@ -378,11 +378,11 @@ namespace InventarioLogica
 
             if (tran == null)
             {
-                Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, arrParam));
+                SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, arrParam);
             }
             else
             {
-                Convert.ToInt32(SqlData.Scalar(tran, strSP, arrParam));
+                SqlData.Scalar(tran, strSP, arrParam);
             }
 
 

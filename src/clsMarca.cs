@@ -308,7 +308,6 @@ namespace InventarioLogica
 
         public void funUpdate(SqlTransaction tran)
         {
-            int intRsp = 0;
             SqlParameter[] objParametros = new SqlParameter[10];
             int i = -1;
             i++;
@@ -333,11 +332,11 @@ namespace InventarioLogica
             objParametros[i] = new SqlParameter("@varCodigoSap", MAR_CODIGO_SAP);
             if (tran == null)
             {
-                intRsp = Convert.ToInt32(Datos.SqlData.Scalar(Datos.Constantes.BDD_PUNTO_VENTA, strSP, objParametros));
+                Datos.SqlData.Scalar(Datos.Constantes.BDD_PUNTO_VENTA, strSP, objParametros);
             }
             else
             {
-                intRsp = Convert.ToInt32(Datos.SqlData.Scalar(tran, strSP, objParametros));
+                Datos.SqlData.Scalar(tran, strSP, objParametros);
             }
         }
 

@@ -175,54 +175,42 @@ namespace InventarioLogica
 
         public int funInsert(SqlTransaction tran)
         {
-            int num = 0;
             SqlParameter[] cmdParms = new SqlParameter[] { new SqlParameter("@varSentencia", "INSERT_PROD_SIN"), new SqlParameter("@intPrdID", this.PRD_ID), new SqlParameter("@intID", this.SIN_ID), new SqlParameter("@intEstado", this.SIN_ESTADO), new SqlParameter("@varUsuarioCrea", this.SIN_USUARIO_CREA), new SqlParameter("@intEmpID", this.SIN_EMP_ID) };
             if (tran == null)
             {
-                num = Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms));
-                return num;
+                return Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms));
             }
-            num = Convert.ToInt32(SqlData.Scalar(tran, strSP, cmdParms));
-            return num;
+            return Convert.ToInt32(SqlData.Scalar(tran, strSP, cmdParms));
         }
 
         public int funUpdate(SqlTransaction tran)
         {
-            int num = 0;
             SqlParameter[] cmdParms = new SqlParameter[] { new SqlParameter("@varSentencia", "UPDATE_PROD_SIN"), new SqlParameter("@intSipID", this.SIP_ID), new SqlParameter("@intPrdID", this.PRD_ID), new SqlParameter("@intID", this.SIN_ID), new SqlParameter("@intEstado", this.SIN_ESTADO), new SqlParameter("@varUsuarioCrea", this.SIN_USUARIO_CREA), new SqlParameter("@intEmpID", this.SIN_EMP_ID) };
             if (tran == null)
             {
-                num = Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms));
-                return num;
+                return Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms));
             }
-            num = Convert.ToInt32(SqlData.Scalar(tran, strSP, cmdParms));
-            return num;
+            return Convert.ToInt32(SqlData.Scalar(tran, strSP, cmdParms));
         }
 
         public int funInsertMan(SqlTransaction tran)
         {
-            int num = 0;
             SqlParameter[] cmdParms = new SqlParameter[] { new SqlParameter("@varSentencia", "INSERT"), new SqlParameter("@varCodigo", this.SIN_CODIGO), new SqlParameter("@varDescripcion", this.SIN_DESCRIPCION), new SqlParameter("@intEstado", this.SIN_ESTADO), new SqlParameter("@varUsuarioCrea", this.SIN_USUARIO_CREA), new SqlParameter("@intEmpID", this.SIN_EMP_ID) };
             if (tran == null)
             {
-                num = Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms));
-                return num;
+                return Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms));
             }
-            num = Convert.ToInt32(SqlData.Scalar(tran, strSP, cmdParms));
-            return num;
+            return Convert.ToInt32(SqlData.Scalar(tran, strSP, cmdParms));
         }
 
         public int funUpdateMan(SqlTransaction tran)
         {
-            int num = 0;
             SqlParameter[] cmdParms = new SqlParameter[] { new SqlParameter("@varSentencia", "UPDATE"), new SqlParameter("@varCodigo", this.SIN_CODIGO), new SqlParameter("@varDescripcion", this.SIN_DESCRIPCION), new SqlParameter("@intEstado", this.SIN_ESTADO), new SqlParameter("@varUsuarioCrea", this.SIN_USUARIO_CREA), new SqlParameter("@intEmpID", this.SIN_EMP_ID), new SqlParameter("@intID", this.SIN_ID) };
             if (tran == null)
             {
-                num = Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms));
-                return num;
+                return Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms));
             }
-            num = Convert.ToInt32(SqlData.Scalar(tran, strSP, cmdParms));
-            return num;
+            return Convert.ToInt32(SqlData.Scalar(tran, strSP, cmdParms));
         }
 
         private static clsSintoma funMake(SqlDataReader sdrReader)

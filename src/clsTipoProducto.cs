@@ -71,15 +71,12 @@ namespace InventarioLogica
 
         public int funInsert(SqlTransaction tran)
         {
-            int num = 0;
             SqlParameter[] cmdParms = new SqlParameter[] { new SqlParameter("@varSentencia", "INSERT"), new SqlParameter("@intEmpID", this.TPR_EMP_ID), new SqlParameter("@varDescripcion", this.TPR_DESCRIPCION), new SqlParameter("@intEstado", this.TPR_ESTADO), new SqlParameter("@varUsuarioCrea", this.TPR_USUARIO_CREA) };
             if (tran == null)
             {
-                num = Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms));
-                return num;
+                return Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms));
             }
-            num = Convert.ToInt32(SqlData.Scalar(tran, strSP, cmdParms));
-            return num;
+            return Convert.ToInt32(SqlData.Scalar(tran, strSP, cmdParms));
         }
 
         public void funUpdate(SqlTransaction tran)
@@ -87,11 +84,11 @@ namespace InventarioLogica
             SqlParameter[] cmdParms = new SqlParameter[] { new SqlParameter("@varSentencia", "UPDATE"), new SqlParameter("@intID", this.TPR_ID), new SqlParameter("@intEmpID", this.TPR_EMP_ID), new SqlParameter("@varDescripcion", this.TPR_DESCRIPCION), new SqlParameter("@intEstado", this.TPR_ESTADO), new SqlParameter("@varUsuarioCrea", this.TPR_USUARIO_CREA) };
             if (tran == null)
             {
-                Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms));
+                SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, cmdParms);
             }
             else
             {
-                Convert.ToInt32(SqlData.Scalar(tran, strSP, cmdParms));
+                SqlData.Scalar(tran, strSP, cmdParms);
             }
         }
 
