@@ -37,7 +37,7 @@ namespace InventarioLogica
 
         public static List<clsCategoria> funSelectTodos(string strDescripcion, int intEmpresa)
         {
-            List<clsCategoria> lstArchivos = new List<clsCategoria>();
+            List<clsCategoria> lstCategorias = new List<clsCategoria>();
             SqlParameter[] arrParam = new SqlParameter[3];
             int i = -1;
             i++;
@@ -52,17 +52,17 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsCategoria objArchivo = funMake(sdrReader);
-                    lstArchivos.Add(objArchivo);
+                    clsCategoria objCategoria = funMake(sdrReader);
+                    lstCategorias.Add(objCategoria);
                 }
             }
-            return lstArchivos;
+            return lstCategorias;
 
         }
 
         public static List<clsCategoria> funSelectActivos(int intEstado, int intEmpID)
         {
-            List<clsCategoria> lstArchivos = new List<clsCategoria>();
+            List<clsCategoria> lstCategorias = new List<clsCategoria>();
             SqlParameter[] arrParam = new SqlParameter[3];
             int i = -1;
             i++;
@@ -77,17 +77,17 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsCategoria objArchivo = funMake(sdrReader);
-                    lstArchivos.Add(objArchivo);
+                    clsCategoria objCategoria = funMake(sdrReader);
+                    lstCategorias.Add(objCategoria);
                 }
             }
-            return lstArchivos;
+            return lstCategorias;
 
         }
 
         public static List<clsCategoria> funSelectTipo(int intEstado, int intEmpID)
         {
-            List<clsCategoria> lstArchivos = new List<clsCategoria>();
+            List<clsCategoria> lstCategorias = new List<clsCategoria>();
             SqlParameter[] arrParam = new SqlParameter[3];
             int i = -1;
             i++;
@@ -102,17 +102,17 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsCategoria objArchivo = funMakeCombo(sdrReader);
-                    lstArchivos.Add(objArchivo);
+                    clsCategoria objCategoria = funMakeCombo(sdrReader);
+                    lstCategorias.Add(objCategoria);
                 }
             }
-            return lstArchivos;
+            return lstCategorias;
 
         }
 
         public static List<clsCategoria> funSelectHijos(int intEstado, int intEmpID)
         {
-            List<clsCategoria> lstArchivos = new List<clsCategoria>();
+            List<clsCategoria> lstCategorias = new List<clsCategoria>();
             SqlParameter[] arrParam = new SqlParameter[3];
             int i = -1;
             i++;
@@ -127,17 +127,17 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsCategoria objArchivo = funMakeCombo(sdrReader);
-                    lstArchivos.Add(objArchivo);
+                    clsCategoria objCategoria = funMakeCombo(sdrReader);
+                    lstCategorias.Add(objCategoria);
                 }
             }
-            return lstArchivos;
+            return lstCategorias;
 
         }
 
         public static List<clsCategoria> funSelectPorGrupo(int intEstado, int intEmpID, int intPadre, string strDescripcion)
         {
-            List<clsCategoria> lstArchivos = new List<clsCategoria>();
+            List<clsCategoria> lstCategorias = new List<clsCategoria>();
             SqlParameter[] arrParam = new SqlParameter[5];
             int i = -1;
             i++;
@@ -156,17 +156,17 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsCategoria objArchivo = funMakeCombo(sdrReader);
-                    lstArchivos.Add(objArchivo);
+                    clsCategoria objCategoria = funMakeCombo(sdrReader);
+                    lstCategorias.Add(objCategoria);
                 }
             }
-            return lstArchivos;
+            return lstCategorias;
 
         }
 
         public static List<clsCategoria> funSelectGrupo(int intEstado, int intEmpID, int intNodo)
         {
-            List<clsCategoria> lstArchivos = new List<clsCategoria>();
+            List<clsCategoria> lstCategorias = new List<clsCategoria>();
             SqlParameter[] arrParam = new SqlParameter[4];
             int i = -1;
             i++;
@@ -183,17 +183,17 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsCategoria objArchivo = funMakeCombo(sdrReader);
-                    lstArchivos.Add(objArchivo);
+                    clsCategoria objCategoria = funMakeCombo(sdrReader);
+                    lstCategorias.Add(objCategoria);
                 }
             }
-            return lstArchivos;
+            return lstCategorias;
 
         }
   
         public static clsCategoria funSelectUnoByID(string strMenId, int intEmpID)
         {
-            clsCategoria objArchivo = null;
+            clsCategoria objCategoria = null;
             SqlParameter[] arrParam = new SqlParameter[3];
             int i = -1;
             i++;
@@ -209,17 +209,17 @@ namespace InventarioLogica
 
                 if (sdrReader.Read())
                 {
-                    objArchivo = funMake(sdrReader);
+                    objCategoria = funMake(sdrReader);
                 }
 
             }
 
-            return objArchivo;
+            return objCategoria;
         }
 
         public static List<clsCategoria> funSelectPorPadre(string strPadreId, int intEmpID)
         {
-            List<clsCategoria> lstArchivos = new List<clsCategoria>();
+            List<clsCategoria> lstCategorias = new List<clsCategoria>();
             SqlParameter[] arrParam = new SqlParameter[3];
             int i = -1;
             i++;
@@ -235,18 +235,18 @@ namespace InventarioLogica
 
                 while (sdrReader.Read())
                 {
-                    clsCategoria objArchivo = funMakeCombo(sdrReader);
-                    lstArchivos.Add(objArchivo);
+                    clsCategoria objCategoria = funMakeCombo(sdrReader);
+                    lstCategorias.Add(objCategoria);
                 }
 
             }
 
-            return lstArchivos;
+            return lstCategorias;
         }
 
         public static List<clsCategoria> funSelectPadreSuperior(string strPadreId, int intEmpID)
         {
-            List<clsCategoria> lstArchivos = new List<clsCategoria>();
+            List<clsCategoria> lstCategorias = new List<clsCategoria>();
             SqlParameter[] arrParam = new SqlParameter[3];
             int i = -1;
             i++;
@@ -262,18 +262,18 @@ namespace InventarioLogica
 
                 while (sdrReader.Read())
                 {
-                    clsCategoria objArchivo = funMakeCombo(sdrReader);
-                    lstArchivos.Add(objArchivo);
+                    clsCategoria objCategoria = funMakeCombo(sdrReader);
+                    lstCategorias.Add(objCategoria);
                 }
 
             }
 
-            return lstArchivos;
+            return lstCategorias;
         }
 
         public static List<clsCategoria> funSelectPadres(int intEmpID)
         {
-            List<clsCategoria> lstArchivos = new List<clsCategoria>();
+            List<clsCategoria> lstCategorias = new List<clsCategoria>();
             SqlParameter[] arrParam = new SqlParameter[2];
             int i = -1;
             i++;
@@ -287,13 +287,13 @@ namespace InventarioLogica
 
                 while (sdrReader.Read())
                 {
-                    clsCategoria objArchivo = funMakeCombo(sdrReader);
-                    lstArchivos.Add(objArchivo);
+                    clsCategoria objCategoria = funMakeCombo(sdrReader);
+                    lstCategorias.Add(objCategoria);
                 }
 
             }
 
-            return lstArchivos;
+            return lstCategorias;
         }
 
         public static int funSelectOrden(int intPadreID, int intEmpID)
@@ -393,25 +393,25 @@ namespace InventarioLogica
 
         private static clsCategoria funMake(SqlDataReader sdrReader)
         {
-            clsCategoria objArchivo = new clsCategoria();
-            objArchivo.CAT_ID = Convert.ToInt32(sdrReader["CAT_ID"]);
-            objArchivo.CAT_PADRE = (sdrReader["CAT_PADRE"] != DBNull.Value) ? Convert.ToInt32(sdrReader["CAT_PADRE"]) : 0;
-            objArchivo.CAT_DESCRIPCION = (sdrReader["CAT_DESCRIPCION"] != DBNull.Value) ? Convert.ToString(sdrReader["CAT_DESCRIPCION"]) : "";
-            objArchivo.CAT_ORDEN = (sdrReader["CAT_ORDEN"] != DBNull.Value) ? Convert.ToInt32(sdrReader["CAT_ORDEN"]) : 0;
-            objArchivo.CAT_ESTADO = (sdrReader["CAT_ESTADO"] != DBNull.Value) ? Convert.ToInt32(sdrReader["CAT_ESTADO"]) : 0;
-            objArchivo.CAT_USUARIO_CREA = (sdrReader["CAT_USUARIO_CREA"] != DBNull.Value) ? Convert.ToString(sdrReader["CAT_USUARIO_CREA"]) : "";
-            objArchivo.CAT_FECHA_CREA = (sdrReader["CAT_FECHA_CREA"] != DBNull.Value) ? Convert.ToDateTime(sdrReader["CAT_FECHA_CREA"]) : DateTime.Today;
-            objArchivo.CAT_USUARIO_MODIFICA = (sdrReader["CAT_USUARIO_MODIFICA"] != DBNull.Value) ? Convert.ToString(sdrReader["CAT_USUARIO_MODIFICA"]) : "";
-            objArchivo.CAT_FECHA_MODIFICA = (sdrReader["CAT_FECHA_MODIFICA"] != DBNull.Value) ? Convert.ToDateTime(sdrReader["CAT_FECHA_MODIFICA"]) : DateTime.Today;
-            return objArchivo;
+            clsCategoria objCategoria = new clsCategoria();
+            objCategoria.CAT_ID = Convert.ToInt32(sdrReader["CAT_ID"]);
+            objCategoria.CAT_PADRE = (sdrReader["CAT_PADRE"] != DBNull.Value) ? Convert.ToInt32(sdrReader["CAT_PADRE"]) : 0;
+            objCategoria.CAT_DESCRIPCION = (sdrReader["CAT_DESCRIPCION"] != DBNull.Value) ? Convert.ToString(sdrReader["CAT_DESCRIPCION"]) : "";
+            objCategoria.CAT_ORDEN = (sdrReader["CAT_ORDEN"] != DBNull.Value) ? Convert.ToInt32(sdrReader["CAT_ORDEN"]) : 0;
+            objCategoria.CAT_ESTADO = (sdrReader["CAT_ESTADO"] != DBNull.Value) ? Convert.ToInt32(sdrReader["CAT_ESTADO"]) : 0;
+            objCategoria.CAT_USUARIO_CREA = (sdrReader["CAT_USUARIO_CREA"] != DBNull.Value) ? Convert.ToString(sdrReader["CAT_USUARIO_CREA"]) : "";
+            objCategoria.CAT_FECHA_CREA = (sdrReader["CAT_FECHA_CREA"] != DBNull.Value) ? Convert.ToDateTime(sdrReader["CAT_FECHA_CREA"]) : DateTime.Today;
+            objCategoria.CAT_USUARIO_MODIFICA = (sdrReader["CAT_USUARIO_MODIFICA"] != DBNull.Value) ? Convert.ToString(sdrReader["CAT_USUARIO_MODIFICA"]) : "";
+            objCategoria.CAT_FECHA_MODIFICA = (sdrReader["CAT_FECHA_MODIFICA"] != DBNull.Value) ? Convert.ToDateTime(sdrReader["CAT_FECHA_MODIFICA"]) : DateTime.Today;
+            return objCategoria;
         }
 
         private static clsCategoria funMakeCombo(SqlDataReader sdrReader)
         {
-            clsCategoria objArchivo = new clsCategoria();
-            objArchivo.CAT_ID = Convert.ToInt32(sdrReader["CAT_ID"]);
-            objArchivo.CAT_DESCRIPCION = (sdrReader["CAT_DESCRIPCION"] != DBNull.Value) ? Convert.ToString(sdrReader["CAT_DESCRIPCION"]) : "";
-            return objArchivo;
+            clsCategoria objCategoria = new clsCategoria();
+            objCategoria.CAT_ID = Convert.ToInt32(sdrReader["CAT_ID"]);
+            objCategoria.CAT_DESCRIPCION = (sdrReader["CAT_DESCRIPCION"] != DBNull.Value) ? Convert.ToString(sdrReader["CAT_DESCRIPCION"]) : "";
+            return objCategoria;
         }
         
         #endregion

@@ -619,86 +619,86 @@ namespace InventarioLogica
 
         private static clsCompra funMake(SqlDataReader sdrReader)
         {
-            clsCompra clsCompraTList = new clsCompra();
+            clsCompra objCompra = new clsCompra();
 
-            clsCompraTList.PRD_CODIGO = sdrReader["PRD_CODIGO"] != DBNull.Value ? Convert.ToString(sdrReader["PRD_CODIGO"]) : "";
-            clsCompraTList.TER_ID = Convert.ToInt32(sdrReader["TER_ID"]);
-            clsCompraTList.TER_RAZONSOCIAL = sdrReader["TER_RAZONSOCIAL"] != DBNull.Value ? Convert.ToString(sdrReader["TER_RAZONSOCIAL"]) : "";
+            objCompra.PRD_CODIGO = sdrReader["PRD_CODIGO"] != DBNull.Value ? Convert.ToString(sdrReader["PRD_CODIGO"]) : "";
+            objCompra.TER_ID = Convert.ToInt32(sdrReader["TER_ID"]);
+            objCompra.TER_RAZONSOCIAL = sdrReader["TER_RAZONSOCIAL"] != DBNull.Value ? Convert.ToString(sdrReader["TER_RAZONSOCIAL"]) : "";
 
-            clsCompraTList.PRU_ID = Convert.ToInt32(sdrReader["PRU_ID"]);
-            clsCompraTList.PRD_ID = Convert.ToInt32(sdrReader["PRD_ID"]);
-            clsCompraTList.PRD_DESCRIPCION = sdrReader["PRD_DESCRIPCION"] != DBNull.Value ? Convert.ToString(sdrReader["PRD_DESCRIPCION"]) : "";
+            objCompra.PRU_ID = Convert.ToInt32(sdrReader["PRU_ID"]);
+            objCompra.PRD_ID = Convert.ToInt32(sdrReader["PRD_ID"]);
+            objCompra.PRD_DESCRIPCION = sdrReader["PRD_DESCRIPCION"] != DBNull.Value ? Convert.ToString(sdrReader["PRD_DESCRIPCION"]) : "";
 
-            clsCompraTList.UDM_ID = Convert.ToInt32(sdrReader["UDM_ID"]);
-            clsCompraTList.UDM_DESCRIPCION = sdrReader["UDM_DESCRIPCION"] != DBNull.Value ? Convert.ToString(sdrReader["UDM_DESCRIPCION"]) : "";
-            clsCompraTList.PRU_FACTOR = sdrReader["PRU_FACTOR"] != DBNull.Value ? Convert.ToInt32(sdrReader["PRU_FACTOR"]) : 0;
+            objCompra.UDM_ID = Convert.ToInt32(sdrReader["UDM_ID"]);
+            objCompra.UDM_DESCRIPCION = sdrReader["UDM_DESCRIPCION"] != DBNull.Value ? Convert.ToString(sdrReader["UDM_DESCRIPCION"]) : "";
+            objCompra.PRU_FACTOR = sdrReader["PRU_FACTOR"] != DBNull.Value ? Convert.ToInt32(sdrReader["PRU_FACTOR"]) : 0;
 
-            clsCompraTList.PPR_PVF = sdrReader["PPR_PVF"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PPR_PVF"]) : 0;
-            clsCompraTList.PPR_PTJE_DESCUENTO = sdrReader["PPR_PTJE_DESCUENTO"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PPR_PTJE_DESCUENTO"]) : 0;
+            objCompra.PPR_PVF = sdrReader["PPR_PVF"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PPR_PVF"]) : 0;
+            objCompra.PPR_PTJE_DESCUENTO = sdrReader["PPR_PTJE_DESCUENTO"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PPR_PTJE_DESCUENTO"]) : 0;
 
-            clsCompraTList.PPC_PVP = sdrReader["PPC_PVP"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PPC_PVP"]) : 0;
+            objCompra.PPC_PVP = sdrReader["PPC_PVP"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PPC_PVP"]) : 0;
 
-            clsCompraTList.INV_EMP_ID = Convert.ToInt32(sdrReader["INV_EMP_ID"]);
+            objCompra.INV_EMP_ID = Convert.ToInt32(sdrReader["INV_EMP_ID"]);
 
-            clsCompraTList.INV_EXISTENCIA_MINIMA = sdrReader["INV_EXISTENCIA_MINIMA"] != DBNull.Value ? Convert.ToInt32(sdrReader["INV_EXISTENCIA_MINIMA"]) : 0;
-            clsCompraTList.INV_EXISTENCIA_MAXIMA = sdrReader["INV_EXISTENCIA_MAXIMA"] != DBNull.Value ? Convert.ToInt32(sdrReader["INV_EXISTENCIA_MAXIMA"]) : 0;
-            clsCompraTList.INV_EXISTENCIA_ACTUAL = sdrReader["INV_EXISTENCIA_ACTUAL"] != DBNull.Value ? Convert.ToInt32(sdrReader["INV_EXISTENCIA_ACTUAL"]) : 0;
-            clsCompraTList.COM_CANTIDAD_PEDIDO = sdrReader["COM_CANTIDAD_PEDIDO"] != DBNull.Value ? Convert.ToInt32(sdrReader["COM_CANTIDAD_PEDIDO"]) : 0;
-            clsCompraTList.COM_VALOR_PEDIDO = sdrReader["COM_VALOR_PEDIDO"] != DBNull.Value ? Convert.ToDecimal(sdrReader["COM_VALOR_PEDIDO"]) : 0;
+            objCompra.INV_EXISTENCIA_MINIMA = sdrReader["INV_EXISTENCIA_MINIMA"] != DBNull.Value ? Convert.ToInt32(sdrReader["INV_EXISTENCIA_MINIMA"]) : 0;
+            objCompra.INV_EXISTENCIA_MAXIMA = sdrReader["INV_EXISTENCIA_MAXIMA"] != DBNull.Value ? Convert.ToInt32(sdrReader["INV_EXISTENCIA_MAXIMA"]) : 0;
+            objCompra.INV_EXISTENCIA_ACTUAL = sdrReader["INV_EXISTENCIA_ACTUAL"] != DBNull.Value ? Convert.ToInt32(sdrReader["INV_EXISTENCIA_ACTUAL"]) : 0;
+            objCompra.COM_CANTIDAD_PEDIDO = sdrReader["COM_CANTIDAD_PEDIDO"] != DBNull.Value ? Convert.ToInt32(sdrReader["COM_CANTIDAD_PEDIDO"]) : 0;
+            objCompra.COM_VALOR_PEDIDO = sdrReader["COM_VALOR_PEDIDO"] != DBNull.Value ? Convert.ToDecimal(sdrReader["COM_VALOR_PEDIDO"]) : 0;
 
-            clsCompraTList.PRD_IVA = Convert.ToInt32(sdrReader["PRD_IVA"]);
-            clsCompraTList.PPR_BONIFICACION = Convert.ToInt32(sdrReader["PPR_BONIFICACION"]);
+            objCompra.PRD_IVA = Convert.ToInt32(sdrReader["PRD_IVA"]);
+            objCompra.PPR_BONIFICACION = Convert.ToInt32(sdrReader["PPR_BONIFICACION"]);
 
             try
             {
-                clsCompraTList.PRD_TIPO_PERCHA = sdrReader["PRD_TIPO_PERCHA"] != DBNull.Value ? Convert.ToString(sdrReader["PRD_TIPO_PERCHA"]) : "";
-                clsCompraTList.PRD_TIPO_BANDEJA = sdrReader["PRD_TIPO_BANDEJA"] != DBNull.Value ? Convert.ToString(sdrReader["PRD_TIPO_BANDEJA"]) : "";
-                return clsCompraTList;
+                objCompra.PRD_TIPO_PERCHA = sdrReader["PRD_TIPO_PERCHA"] != DBNull.Value ? Convert.ToString(sdrReader["PRD_TIPO_PERCHA"]) : "";
+                objCompra.PRD_TIPO_BANDEJA = sdrReader["PRD_TIPO_BANDEJA"] != DBNull.Value ? Convert.ToString(sdrReader["PRD_TIPO_BANDEJA"]) : "";
+                return objCompra;
             }
             catch (Exception)
             {
-                clsCompraTList.PRD_TIPO_PERCHA = " ";
-                clsCompraTList.PRD_TIPO_BANDEJA = " ";
-                return clsCompraTList;
+                objCompra.PRD_TIPO_PERCHA = " ";
+                objCompra.PRD_TIPO_BANDEJA = " ";
+                return objCompra;
             }
 
         }
 
         private static clsCompra funMakeAll(SqlDataReader sdrReader)
         {
-            clsCompra clsCompraTList = new clsCompra();
+            clsCompra objCompra = new clsCompra();
 
-            clsCompraTList.PRD_CODIGO = sdrReader["PRD_CODIGO"] != DBNull.Value ? Convert.ToString(sdrReader["PRD_CODIGO"]) : "";
-            clsCompraTList.TER_ID = Convert.ToInt32(sdrReader["TER_ID"]);
-            clsCompraTList.TER_RAZONSOCIAL = sdrReader["TER_RAZONSOCIAL"] != DBNull.Value ? Convert.ToString(sdrReader["TER_RAZONSOCIAL"]) : "";
+            objCompra.PRD_CODIGO = sdrReader["PRD_CODIGO"] != DBNull.Value ? Convert.ToString(sdrReader["PRD_CODIGO"]) : "";
+            objCompra.TER_ID = Convert.ToInt32(sdrReader["TER_ID"]);
+            objCompra.TER_RAZONSOCIAL = sdrReader["TER_RAZONSOCIAL"] != DBNull.Value ? Convert.ToString(sdrReader["TER_RAZONSOCIAL"]) : "";
 
-            clsCompraTList.PRU_ID = Convert.ToInt32(sdrReader["PRU_ID"]);
-            clsCompraTList.PRD_ID = Convert.ToInt32(sdrReader["PRD_ID"]);
-            clsCompraTList.PRD_DESCRIPCION = sdrReader["PRD_DESCRIPCION"] != DBNull.Value ? Convert.ToString(sdrReader["PRD_DESCRIPCION"]) : "";
+            objCompra.PRU_ID = Convert.ToInt32(sdrReader["PRU_ID"]);
+            objCompra.PRD_ID = Convert.ToInt32(sdrReader["PRD_ID"]);
+            objCompra.PRD_DESCRIPCION = sdrReader["PRD_DESCRIPCION"] != DBNull.Value ? Convert.ToString(sdrReader["PRD_DESCRIPCION"]) : "";
 
-            clsCompraTList.UDM_ID = Convert.ToInt32(sdrReader["UDM_ID"]);
-            clsCompraTList.UDM_DESCRIPCION = sdrReader["UDM_DESCRIPCION"] != DBNull.Value ? Convert.ToString(sdrReader["UDM_DESCRIPCION"]) : "";
-            clsCompraTList.PRU_FACTOR = sdrReader["PRU_FACTOR"] != DBNull.Value ? Convert.ToInt32(sdrReader["PRU_FACTOR"]) : 0;
+            objCompra.UDM_ID = Convert.ToInt32(sdrReader["UDM_ID"]);
+            objCompra.UDM_DESCRIPCION = sdrReader["UDM_DESCRIPCION"] != DBNull.Value ? Convert.ToString(sdrReader["UDM_DESCRIPCION"]) : "";
+            objCompra.PRU_FACTOR = sdrReader["PRU_FACTOR"] != DBNull.Value ? Convert.ToInt32(sdrReader["PRU_FACTOR"]) : 0;
 
-            clsCompraTList.PPR_PVF = sdrReader["PPR_PVF"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PPR_PVF"]) : 0;
-            clsCompraTList.PPR_PTJE_DESCUENTO = sdrReader["PPR_PTJE_DESCUENTO"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PPR_PTJE_DESCUENTO"]) : 0;
+            objCompra.PPR_PVF = sdrReader["PPR_PVF"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PPR_PVF"]) : 0;
+            objCompra.PPR_PTJE_DESCUENTO = sdrReader["PPR_PTJE_DESCUENTO"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PPR_PTJE_DESCUENTO"]) : 0;
 
-            clsCompraTList.PPC_PVP = sdrReader["PPC_PVP"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PPC_PVP"]) : 0;
+            objCompra.PPC_PVP = sdrReader["PPC_PVP"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PPC_PVP"]) : 0;
 
-            clsCompraTList.INV_EMP_ID = Convert.ToInt32(sdrReader["INV_EMP_ID"]);
+            objCompra.INV_EMP_ID = Convert.ToInt32(sdrReader["INV_EMP_ID"]);
 
-            clsCompraTList.INV_EXISTENCIA_MINIMA = sdrReader["INV_EXISTENCIA_MINIMA"] != DBNull.Value ? Convert.ToInt32(sdrReader["INV_EXISTENCIA_MINIMA"]) : 0;
-            clsCompraTList.INV_EXISTENCIA_MAXIMA = sdrReader["INV_EXISTENCIA_MAXIMA"] != DBNull.Value ? Convert.ToInt32(sdrReader["INV_EXISTENCIA_MAXIMA"]) : 0;
-            clsCompraTList.INV_EXISTENCIA_ACTUAL = sdrReader["INV_EXISTENCIA_ACTUAL"] != DBNull.Value ? Convert.ToInt32(sdrReader["INV_EXISTENCIA_ACTUAL"]) : 0;
-            clsCompraTList.COM_CANTIDAD_PEDIDO = sdrReader["COM_CANTIDAD_PEDIDO"] != DBNull.Value ? Convert.ToInt32(sdrReader["COM_CANTIDAD_PEDIDO"]) : 0;
-            clsCompraTList.COM_VALOR_PEDIDO = sdrReader["COM_VALOR_PEDIDO"] != DBNull.Value ? Convert.ToDecimal(sdrReader["COM_VALOR_PEDIDO"]) : 0;
+            objCompra.INV_EXISTENCIA_MINIMA = sdrReader["INV_EXISTENCIA_MINIMA"] != DBNull.Value ? Convert.ToInt32(sdrReader["INV_EXISTENCIA_MINIMA"]) : 0;
+            objCompra.INV_EXISTENCIA_MAXIMA = sdrReader["INV_EXISTENCIA_MAXIMA"] != DBNull.Value ? Convert.ToInt32(sdrReader["INV_EXISTENCIA_MAXIMA"]) : 0;
+            objCompra.INV_EXISTENCIA_ACTUAL = sdrReader["INV_EXISTENCIA_ACTUAL"] != DBNull.Value ? Convert.ToInt32(sdrReader["INV_EXISTENCIA_ACTUAL"]) : 0;
+            objCompra.COM_CANTIDAD_PEDIDO = sdrReader["COM_CANTIDAD_PEDIDO"] != DBNull.Value ? Convert.ToInt32(sdrReader["COM_CANTIDAD_PEDIDO"]) : 0;
+            objCompra.COM_VALOR_PEDIDO = sdrReader["COM_VALOR_PEDIDO"] != DBNull.Value ? Convert.ToDecimal(sdrReader["COM_VALOR_PEDIDO"]) : 0;
 
-            clsCompraTList.PRD_IVA = Convert.ToInt32(sdrReader["PRD_IVA"]);
-            clsCompraTList.PPR_BONIFICACION = Convert.ToInt32(sdrReader["PPR_BONIFICACION"]);
+            objCompra.PRD_IVA = Convert.ToInt32(sdrReader["PRD_IVA"]);
+            objCompra.PPR_BONIFICACION = Convert.ToInt32(sdrReader["PPR_BONIFICACION"]);
 
-            clsCompraTList.PROMEDIODIARIO = sdrReader["PROMEDIODIARIO"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PROMEDIODIARIO"]) : 0;
-            clsCompraTList.PROMEDIOSEMANAL = sdrReader["PROMEDIOSEMANAL"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PROMEDIOSEMANAL"]) : -1;
-            return clsCompraTList;
+            objCompra.PROMEDIODIARIO = sdrReader["PROMEDIODIARIO"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PROMEDIODIARIO"]) : 0;
+            objCompra.PROMEDIOSEMANAL = sdrReader["PROMEDIOSEMANAL"] != DBNull.Value ? Convert.ToDecimal(sdrReader["PROMEDIOSEMANAL"]) : -1;
+            return objCompra;
         }
     }
 }

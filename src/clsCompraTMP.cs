@@ -191,7 +191,7 @@ namespace InventarioLogica
 
         public static List<clsCompraTMP> funSelect(string strSentencia, int intTerId, string strFactura, int intIdEmpresa, int intEstado)
         {
-            List<clsCompraTMP> lstFormasPago = new List<clsCompraTMP>();
+            List<clsCompraTMP> lstCompras = new List<clsCompraTMP>();
             SqlParameter[] _SqlPrm ={
                                         new SqlParameter("@varSentencia", strSentencia),
                                         new SqlParameter("@COM_TER_ID", intTerId),
@@ -203,16 +203,16 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    var clsFormaPago = funMakePendientes(sdrReader);
-                    lstFormasPago.Add(clsFormaPago);
+                    var objCompra = funMakePendientes(sdrReader);
+                    lstCompras.Add(objCompra);
                 }
             }
-            return lstFormasPago;
+            return lstCompras;
         }
 
         public static List<clsCompraTMP> funSelectUno(string strSentencia, int intCohId, string strFactura)
         {
-            List<clsCompraTMP> lstFormasPago = new List<clsCompraTMP>();
+            List<clsCompraTMP> lstCompras = new List<clsCompraTMP>();
             SqlParameter[] _SqlPrm ={
                                         new SqlParameter("@varSentencia", strSentencia),
                                         new SqlParameter("@COH_ID", intCohId),
@@ -222,11 +222,11 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    var clsFormaPago = funMake(sdrReader);
-                    lstFormasPago.Add(clsFormaPago);
+                    var objCompra = funMake(sdrReader);
+                    lstCompras.Add(objCompra);
                 }
             }
-            return lstFormasPago;
+            return lstCompras;
         }
 
         private static clsCompraTMP funMakePendientes(SqlDataReader sdrReader)

@@ -58,8 +58,8 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsMarca objCategoria = funMake(sdrReader);
-                    lisMarca.Add(objCategoria);
+                    clsMarca objMarca = funMake(sdrReader);
+                    lisMarca.Add(objMarca);
                 }
             }
             return lisMarca;
@@ -81,8 +81,8 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsMarca objCategoria = funMakeCombo(sdrReader);
-                    lisMarca.Add(objCategoria);
+                    clsMarca objMarca = funMakeCombo(sdrReader);
+                    lisMarca.Add(objMarca);
                 }
             }
             return lisMarca;
@@ -104,8 +104,8 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsMarca objCategoria = funMakeCombo(sdrReader);
-                    lisMarca.Add(objCategoria);
+                    clsMarca objMarca = funMakeCombo(sdrReader);
+                    lisMarca.Add(objMarca);
                 }
             }
             return lisMarca;
@@ -126,8 +126,8 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsMarca objCategoria = funMake(sdrReader);
-                    lisMarca.Add(objCategoria);
+                    clsMarca objMarca = funMake(sdrReader);
+                    lisMarca.Add(objMarca);
                 }
             }
             return lisMarca;
@@ -148,8 +148,8 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsMarca objCategoria = funMakeCombo(sdrReader);
-                    lisMarca.Add(objCategoria);
+                    clsMarca objMarca = funMakeCombo(sdrReader);
+                    lisMarca.Add(objMarca);
                 }
             }
             return lisMarca;
@@ -170,8 +170,8 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsMarca objCategoria = funMakeCombo(sdrReader);
-                    lisMarca.Add(objCategoria);
+                    clsMarca objMarca = funMakeCombo(sdrReader);
+                    lisMarca.Add(objMarca);
                 }
             }
             return lisMarca;
@@ -192,8 +192,8 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsMarca objCategoria = funMake(sdrReader);
-                    lisMarca.Add(objCategoria);
+                    clsMarca objMarca = funMake(sdrReader);
+                    lisMarca.Add(objMarca);
                 }
             }
             return lisMarca;
@@ -221,8 +221,8 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsMarca objCategoria = funMake(sdrReader);
-                    lisMarca.Add(objCategoria);
+                    clsMarca objMarca = funMake(sdrReader);
+                    lisMarca.Add(objMarca);
                 }
             }
             return lisMarca;
@@ -244,8 +244,8 @@ namespace InventarioLogica
             {
                 while (sdrReader.Read())
                 {
-                    clsMarca objCategoria = funMakeCombo(sdrReader);
-                    lisMarca.Add(objCategoria);
+                    clsMarca objMarca = funMakeCombo(sdrReader);
+                    lisMarca.Add(objMarca);
                 }
             }
             return lisMarca;
@@ -253,7 +253,7 @@ namespace InventarioLogica
 
         public static clsMarca funSelectUno(int intId, int intEmpID)
         {
-            clsMarca objCategoria = null;
+            clsMarca objMarca = null;
             SqlParameter[] objParametros = new SqlParameter[3];
             int i = -1;
             i++;
@@ -266,10 +266,10 @@ namespace InventarioLogica
             {
                 if (sdrReader.Read())
                 {
-                    objCategoria = funMake(sdrReader);
+                    objMarca = funMake(sdrReader);
                 }
             }
-            return objCategoria;
+            return objMarca;
         }
 
         public int funInsert(SqlTransaction tran)

@@ -79,7 +79,7 @@ namespace InventarioLogica
         /// </summary>
         public static List<clsProductoProveedor> funSelectTipo(int intEstado, int intEmpID)
         {
-            var structList = new List<clsProductoProveedor>();
+            var lstProductoProveedor = new List<clsProductoProveedor>();
             SqlParameter[] arrParam = new SqlParameter[3];
 
             int i = -1;
@@ -92,11 +92,11 @@ namespace InventarioLogica
                 while (sdrReader.Read())
                 {
                     var pro = funMakeCombo(sdrReader);
-                    structList.Add(pro);
+                    lstProductoProveedor.Add(pro);
                 }
             }
 
-            return structList;
+            return lstProductoProveedor;
         }    // Método
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace InventarioLogica
         /// </summary>
         public static List<clsProductoProveedor> funSelectDescripcion(string strRazonSocial, int intEmpID)
         {
-            var structList = new List<clsProductoProveedor>();
+            var lstProductoProveedor = new List<clsProductoProveedor>();
             SqlParameter[] arrParam = new SqlParameter[3];
 
             int i = -1;
@@ -117,11 +117,11 @@ namespace InventarioLogica
                 while (sdrReader.Read())
                 {
                     var pro = funMakeCombo(sdrReader);
-                    structList.Add(pro);
+                    lstProductoProveedor.Add(pro);
                 }
             }
 
-            return structList;
+            return lstProductoProveedor;
         }    // Método
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace InventarioLogica
         /// <returns></returns>
         public static List<clsProductoProveedor> funSelectDescripcionAll(string strSentencia, string strRazonSocial, int intEmpID)
         {
-            var structList = new List<clsProductoProveedor>();
+            var lstProductoProveedor = new List<clsProductoProveedor>();
             SqlParameter[] arrParam = new SqlParameter[3];
 
             int i = -1;
@@ -144,11 +144,11 @@ namespace InventarioLogica
                 while (sdrReader.Read())
                 {
                     var pro = funMakeCombo(sdrReader);
-                    structList.Add(pro);
+                    lstProductoProveedor.Add(pro);
                 }
             }
 
-            return structList;
+            return lstProductoProveedor;
         }    // Método
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace InventarioLogica
         /// </summary>
         public static List<clsProductoProveedor> funSelectUnoCombo(int intTerId, int intEmpID)
         {
-            var structList = new List<clsProductoProveedor>();
+            var lstProductoProveedor = new List<clsProductoProveedor>();
             SqlParameter[] arrParam = new SqlParameter[3];
 
             int i = -1;
@@ -169,11 +169,11 @@ namespace InventarioLogica
                 while (sdrReader.Read())
                 {
                     var pro = funMakeCombo(sdrReader);
-                    structList.Add(pro);
+                    lstProductoProveedor.Add(pro);
                 }
             }
 
-            return structList;
+            return lstProductoProveedor;
         }    // Método
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace InventarioLogica
         /// </summary>
         public static List<clsProductoProveedor> funSelectPorProducto(int intProdId, int intEmpID)
         {
-            var structList = new List<clsProductoProveedor>();
+            var lstProductoProveedor = new List<clsProductoProveedor>();
             SqlParameter[] arrParam = new SqlParameter[3];
 
             int i = -1;
@@ -194,11 +194,11 @@ namespace InventarioLogica
                 while (sdrReader.Read())
                 {
                     var pro = funMake(sdrReader);
-                    structList.Add(pro);
+                    lstProductoProveedor.Add(pro);
                 }
             }
 
-            return structList;
+            return lstProductoProveedor;
         }    // Método
 
         /// <summary>
@@ -206,7 +206,7 @@ namespace InventarioLogica
         /// </summary>
         public static clsProductoProveedor funSelectUno(int intID, int intEmpID)
         {
-            clsProductoProveedor structList = null;
+            clsProductoProveedor objProductoProveedor = null;
             SqlParameter[] arrParam = new SqlParameter[3];
 
             int i = -1;
@@ -218,11 +218,11 @@ namespace InventarioLogica
             {
                 if (sdrReader.Read())
                 {
-                    structList = funMake(sdrReader);
+                    objProductoProveedor = funMake(sdrReader);
                 }
             }
 
-            return structList;
+            return objProductoProveedor;
         }    // Método
 
         /// <summary>

@@ -340,8 +340,8 @@ namespace InventarioLogica
             {
                 while (drReader.Read())
                 {
-                    clsRebate myJerarquia = funMakePendientes(drReader);
-                    lstGeneral.Add(myJerarquia);
+                    clsRebate objRebate = funMakePendientes(drReader);
+                    lstGeneral.Add(objRebate);
                 }
             }
             return lstGeneral;
@@ -368,8 +368,8 @@ namespace InventarioLogica
             {
                 while (drReader.Read())
                 {
-                    clsRebate myJerarquia = funMake(drReader);
-                    lstGeneral.Add(myJerarquia);
+                    clsRebate objRebate = funMake(drReader);
+                    lstGeneral.Add(objRebate);
                 }
             }
             return lstGeneral;
@@ -386,52 +386,52 @@ namespace InventarioLogica
         /// <returns></returns>
         private static clsRebate funMakePendientes(SqlDataReader dr)
         {
-            clsRebate clsDevol = new clsRebate();
+            clsRebate objRebate = new clsRebate();
             if (dr["REH_ID"] != DBNull.Value)
             {
-                clsDevol.REH_ID = Convert.ToInt32(dr["REH_ID"]);
+                objRebate.REH_ID = Convert.ToInt32(dr["REH_ID"]);
             }
 
             if (dr["REH_TER_ID"] != DBNull.Value)
             {
-                clsDevol.REH_TER_ID = Convert.ToInt32(dr["REH_TER_ID"]);
+                objRebate.REH_TER_ID = Convert.ToInt32(dr["REH_TER_ID"]);
             }
 
             if (dr["REH_FACTURA"] != DBNull.Value)
             {
-                clsDevol.REH_FACTURA = Convert.ToString(dr["REH_FACTURA"]).Trim();
+                objRebate.REH_FACTURA = Convert.ToString(dr["REH_FACTURA"]).Trim();
             }
 
             if (dr["REH_MONTO_TOTAL"] != DBNull.Value)
             {
-                clsDevol.REH_MONTO_TOTAL = Convert.ToDecimal(dr["REH_MONTO_TOTAL"]);
+                objRebate.REH_MONTO_TOTAL = Convert.ToDecimal(dr["REH_MONTO_TOTAL"]);
             }
 
             if (dr["REH_FECHA_CREA"] != DBNull.Value)
             {
-                clsDevol.REH_FECHA_CREA = Convert.ToDateTime(dr["REH_FECHA_CREA"]);
+                objRebate.REH_FECHA_CREA = Convert.ToDateTime(dr["REH_FECHA_CREA"]);
             }
 
             if (dr["REM_EMPRESA"] != DBNull.Value)
             {
-                clsDevol.REM_EMPRESA = Convert.ToInt32(dr["REM_EMPRESA"]);
+                objRebate.REM_EMPRESA = Convert.ToInt32(dr["REM_EMPRESA"]);
             }
             if (dr["REM_FACTOR"] != DBNull.Value)
             {
-                clsDevol.REM_FACTOR = Convert.ToInt32(dr["REM_FACTOR"]);
+                objRebate.REM_FACTOR = Convert.ToInt32(dr["REM_FACTOR"]);
             }
             if (dr["REM_USUARIO_CREA"] != DBNull.Value)
             {
-                clsDevol.REM_USUARIO_CREA = Convert.ToString(dr["REM_USUARIO_CREA"]).Trim();
+                objRebate.REM_USUARIO_CREA = Convert.ToString(dr["REM_USUARIO_CREA"]).Trim();
             }           
 
             //POST JOIN
             if (dr["TER_RAZONSOCIAL"] != DBNull.Value)
             {
-                clsDevol.TER_RAZONSOCIAL = Convert.ToString(dr["TER_RAZONSOCIAL"]).Trim();
+                objRebate.TER_RAZONSOCIAL = Convert.ToString(dr["TER_RAZONSOCIAL"]).Trim();
             }
 
-            return clsDevol;
+            return objRebate;
         }
 
         /// <summary>
@@ -441,97 +441,97 @@ namespace InventarioLogica
         /// <returns></returns>
         private static clsRebate funMake(SqlDataReader dr)
         {
-            clsRebate clsDevol = new clsRebate();
+            clsRebate objRebate = new clsRebate();
             if (dr["REH_ID"] != DBNull.Value)
             {
-                clsDevol.REH_ID = Convert.ToInt32(dr["REH_ID"]);
+                objRebate.REH_ID = Convert.ToInt32(dr["REH_ID"]);
             }
 
             if (dr["REH_TER_ID"] != DBNull.Value)
             {
-                clsDevol.REH_TER_ID = Convert.ToInt32(dr["REH_TER_ID"]);
+                objRebate.REH_TER_ID = Convert.ToInt32(dr["REH_TER_ID"]);
             }
 
             if (dr["REH_ESTADO"] != DBNull.Value)
             {
-                clsDevol.REH_ESTADO = Convert.ToInt32(dr["REH_ESTADO"]);
+                objRebate.REH_ESTADO = Convert.ToInt32(dr["REH_ESTADO"]);
             }
 
             if (dr["REH_FACTURA"] != DBNull.Value)
             {
-                clsDevol.REH_FACTURA = Convert.ToString(dr["REH_FACTURA"]).Trim();
+                objRebate.REH_FACTURA = Convert.ToString(dr["REH_FACTURA"]).Trim();
             }
 
             if (dr["REH_MONTO_TOTAL"] != DBNull.Value)
             {
-                clsDevol.REH_MONTO_TOTAL = Convert.ToDecimal(dr["REH_MONTO_TOTAL"]);
+                objRebate.REH_MONTO_TOTAL = Convert.ToDecimal(dr["REH_MONTO_TOTAL"]);
             }
 
             if (dr["REH_FECHA_CREA"] != DBNull.Value)
             {
-                clsDevol.REH_FECHA_CREA = Convert.ToDateTime(dr["REH_FECHA_CREA"]);
+                objRebate.REH_FECHA_CREA = Convert.ToDateTime(dr["REH_FECHA_CREA"]);
             }
 
             if (dr["REM_EMPRESA"] != DBNull.Value)
             {
-                clsDevol.REM_EMPRESA = Convert.ToInt32(dr["REM_EMPRESA"]);
+                objRebate.REM_EMPRESA = Convert.ToInt32(dr["REM_EMPRESA"]);
             }
             if (dr["REM_CODIGO_PROD"] != DBNull.Value)
             {
-                clsDevol.REM_CODIGO_PROD = Convert.ToString(dr["REM_CODIGO_PROD"]).Trim();
+                objRebate.REM_CODIGO_PROD = Convert.ToString(dr["REM_CODIGO_PROD"]).Trim();
             }
             if (dr["REM_PRODUCTO"] != DBNull.Value)
             {
-                clsDevol.REM_PRODUCTO = Convert.ToString(dr["REM_PRODUCTO"]).Trim();
+                objRebate.REM_PRODUCTO = Convert.ToString(dr["REM_PRODUCTO"]).Trim();
             }
             if (dr["REM_MONTO_NC"] != DBNull.Value)
             {
-                clsDevol.REM_MONTO_NC = Convert.ToDecimal(dr["REM_MONTO_NC"]);
+                objRebate.REM_MONTO_NC = Convert.ToDecimal(dr["REM_MONTO_NC"]);
             }
             if (dr["REM_STOCK_ACTUAL"] != DBNull.Value)
             {
-                clsDevol.REM_STOCK_ACTUAL = Convert.ToInt32(dr["REM_STOCK_ACTUAL"]);
+                objRebate.REM_STOCK_ACTUAL = Convert.ToInt32(dr["REM_STOCK_ACTUAL"]);
             }
             if (dr["REM_COSTO_UNITARIO"] != DBNull.Value)
             {
-                clsDevol.REM_COSTO_UNITARIO = Convert.ToDecimal(dr["REM_COSTO_UNITARIO"]);
+                objRebate.REM_COSTO_UNITARIO = Convert.ToDecimal(dr["REM_COSTO_UNITARIO"]);
             }
             if (dr["REM_FACTOR"] != DBNull.Value)
             {
-                clsDevol.REM_FACTOR = Convert.ToInt32(dr["REM_FACTOR"]);
+                objRebate.REM_FACTOR = Convert.ToInt32(dr["REM_FACTOR"]);
             }
             if (dr["REM_COSTO_TOTAL"] != DBNull.Value)
             {
-                clsDevol.REM_COSTO_TOTAL = Convert.ToDecimal(dr["REM_COSTO_TOTAL"]);
+                objRebate.REM_COSTO_TOTAL = Convert.ToDecimal(dr["REM_COSTO_TOTAL"]);
             }
             if (dr["REM_NUEVO_COSTO_TOTAL"] != DBNull.Value)
             {
-                clsDevol.REM_NUEVO_COSTO_TOTAL = Convert.ToDecimal(dr["REM_NUEVO_COSTO_TOTAL"]);
+                objRebate.REM_NUEVO_COSTO_TOTAL = Convert.ToDecimal(dr["REM_NUEVO_COSTO_TOTAL"]);
             }
             if (dr["REM_NUEVO_COSTO_UNITARIO"] != DBNull.Value)
             {
-                clsDevol.REM_NUEVO_COSTO_UNITARIO = Convert.ToDecimal(dr["REM_NUEVO_COSTO_UNITARIO"]);
+                objRebate.REM_NUEVO_COSTO_UNITARIO = Convert.ToDecimal(dr["REM_NUEVO_COSTO_UNITARIO"]);
             }
             if (dr["REM_PRU_ID"] != DBNull.Value)
             {
-                clsDevol.REM_PRU_ID = Convert.ToInt32(dr["REM_PRU_ID"]);
+                objRebate.REM_PRU_ID = Convert.ToInt32(dr["REM_PRU_ID"]);
             }
             if (dr["REM_PRD_ID"] != DBNull.Value)
             {
-                clsDevol.REM_PRD_ID = Convert.ToInt32(dr["REM_PRD_ID"]);
+                objRebate.REM_PRD_ID = Convert.ToInt32(dr["REM_PRD_ID"]);
             }
             if (dr["REM_USUARIO_CREA"] != DBNull.Value)
             {
-                clsDevol.REM_USUARIO_CREA = Convert.ToString(dr["REM_USUARIO_CREA"]).Trim();
+                objRebate.REM_USUARIO_CREA = Convert.ToString(dr["REM_USUARIO_CREA"]).Trim();
             }
 
             //POST JOIN
             if (dr["TER_RAZONSOCIAL"] != DBNull.Value)
             {
-                clsDevol.TER_RAZONSOCIAL = Convert.ToString(dr["TER_RAZONSOCIAL"]).Trim();
+                objRebate.TER_RAZONSOCIAL = Convert.ToString(dr["TER_RAZONSOCIAL"]).Trim();
             }
 
-            return clsDevol;
+            return objRebate;
         }
         #endregion
     }
